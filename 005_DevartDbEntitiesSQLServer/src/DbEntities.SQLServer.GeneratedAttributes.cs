@@ -1,0 +1,3 @@
+namespace Devart.DbEntities.SQLServer
+{
+}
