@@ -124,8 +124,9 @@ namespace Devart.Compression {
 				long savepos = imageStream.Position;
 
 				// Header layout: 'Q','M', the unpacked length at offset 2, and the packed length
-				// at offset 9. The two longs overlap at byte 9.
-				var head = new byte[16];
+				// at offset 9. The two longs overlap at byte 9; the packed length's eighth byte
+				// falls in a spare 17th byte that is not written.
+				var head = new byte[17];
 				fixed (byte* c = head) {
 					c[0] = (byte)'Q';	// 0x51
 					c[1] = (byte)'M';	// 0x4D
@@ -226,9 +227,10 @@ namespace Devart.Compression {
 				}
 				catch (Exception ex) {
 					// The error is recorded here and Close checks it, leaving the header and the
-					// table unwritten.
+					// table unwritten. The thread goes on switching buffers in step with Write, so
+					// Write and Close still get their answers.
 					error = ex;
-					break;
+					buf = buf == gsaBuffer ? dcgBuffer : gsaBuffer;
 				}
 				finally {
 					// Runs on every exit, including the stop marker and errors, so Close never

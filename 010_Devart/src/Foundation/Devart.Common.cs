@@ -109,7 +109,7 @@ namespace Devart.Foundation
       m_outEncoding = encoding;
       // When the caller passes a null encoding, the writer uses UTF-8. The field itself still
       // keeps null.
-      m_outWriter = new StreamWriter(stream, encoding ?? DefaultFileEncoding);
+      m_outWriter = new StreamWriter(stream, encoding ?? DefaultFileEncoding, -1, !closeStream);
       // The level is read from config on every Initialize, so it overrides any TraceLevel set
       // before this call.
       LoadEnvConfig();
@@ -162,7 +162,7 @@ namespace Devart.Foundation
       if (m_outWriter != null)
       {
         // The writer is closed before the stream. Closing the writer flushes its buffered text,
-        // and it also closes the underlying stream itself.
+        // and it also closes the underlying stream unless the caller asked to keep it open.
         m_outWriter.Close();
         m_outWriter.Dispose();
         m_outWriter = null;
@@ -710,6 +710,10 @@ namespace Devart.Foundation
         m_fs.DeleteFile(file);
       }
       catch (IOException)
+      {
+        return false;
+      }
+      catch (UnauthorizedAccessException)
       {
         return false;
       }

@@ -152,7 +152,7 @@ namespace Devart.Foundation
           }
         }
 
-        if (index < capacity - 2)
+        if (index < capacity - 1)
         {
           var j = IndexOf(index + 1);
           if (j >= 0)
