@@ -6,23 +6,10 @@ namespace Devart.Wpf.Docking {
 
   /// <summary>
   /// A window of the dock control: a tool window at a side, auto-hidden or floating, or a document
-  /// in the middle. Its template puts a "toolbarPlaceholder" ContentControl above the content.
+  /// in the middle. It keeps the template of a ContentControl unless a style gives another.
   /// </summary>
   public class DockContent : ContentControl {
-    static DockContent() {
-      FrameworkElementFactory panel = new FrameworkElementFactory(typeof(DockPanel));
-      FrameworkElementFactory toolbarPlaceholder = new FrameworkElementFactory(typeof(ContentControl), "toolbarPlaceholder");
-      toolbarPlaceholder.SetValue(DockPanel.DockProperty, Dock.Top);
-      toolbarPlaceholder.SetValue(FocusableProperty, false);
-      panel.AppendChild(toolbarPlaceholder);
-      panel.AppendChild(new FrameworkElementFactory(typeof(ContentPresenter)));
-      _template = new ControlTemplate(typeof(DockContent));
-      _template.VisualTree = panel;
-      _template.Seal();
-    }
-
     public DockContent() {
-      Template = _template;
       Focusable = false;
       _showCloseButton = true;
       _allowedDockPositions = AllowedDockPositions.All;
@@ -221,8 +208,6 @@ namespace Devart.Wpf.Docking {
         _autoHideButton.Content = HeaderText;
       }
     }
-
-    private static ControlTemplate _template;
 
     private String _title;
     private String _tabText;

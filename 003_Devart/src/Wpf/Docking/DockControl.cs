@@ -93,9 +93,9 @@ namespace Devart.Wpf.Docking {
     public event EventHandler<DockContentStateEventArgs> DockContentStateChanging;
 
     /// <summary>
-    /// For each content with an id, a hidden step at its docked place, and for a floating one a
-    /// second step that floats it, so it can still be docked back after a load. Contents whose
-    /// Save gives null are left out.
+    /// For each content with an id, a step at its docked place, hidden when the content floats or
+    /// is hidden, and for a floating one a second step that floats it, so it can still be docked
+    /// back after a load. Contents whose Save gives null are left out.
     /// </summary>
     public DockLayoutInfo Save() {
       DockLayoutInfo layout = new DockLayoutInfo();
@@ -161,7 +161,9 @@ namespace Devart.Wpf.Docking {
       DockTreePosition? treePosition = DockPositionHelper.GetDockTreePosition(dockPosition);
       if (showMethod == DockContentShowMethod.Hide || treePosition == null) {
         Hide(content);
-        Remember(content, dockPosition);
+        if (treePosition != null) {
+          Remember(content, dockPosition);
+        }
         UpdatePanes();
         return;
       }
