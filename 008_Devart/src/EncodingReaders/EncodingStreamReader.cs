@@ -37,8 +37,8 @@ namespace EncodingReaders
         internal EncodingStreamReader(Stream stream)
         {
             _stream = stream;
-            // Reads up to 4 bytes from the start of the stream; the stream is left past them even
-            // when the mark is shorter, until Reset repositions.
+            // Reads up to 4 bytes from the start of the stream; Reset below moves back to just past
+            // the mark.
             _encoding = DetectStreamEncoding(out _preambleLength);
             _decoder = _encoding.GetDecoder();
             // UTF-16 needs two bytes per character, which ReadBuffer uses to size its reads.
@@ -46,6 +46,7 @@ namespace EncodingReaders
             _byteBuffer = null;
             _charBuffer = new char[8192];
             _bufferStartPosition = 0;
+            Reset();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -33,8 +33,7 @@ namespace SqlKeywords
             Ids.Add(HashFunctions.HashCalculator.ComputeHash("OR"));
             Ids.Add(HashFunctions.HashCalculator.ComputeHash("RIGHT"));
             Ids.Add(HashFunctions.HashCalculator.ComputeHash("SOME"));
-            // ANY was already added above; a set keeps just one entry.
-            Ids.Add(HashFunctions.HashCalculator.ComputeHash("ANY"));
+            Ids.Add(HashFunctions.HashCalculator.ComputeHash("GO"));
             Ids.Add(HashFunctions.HashCalculator.ComputeHash("NULL"));
             Ids.Add(HashFunctions.HashCalculator.ComputeHash("RESEED"));
         }

@@ -580,6 +580,8 @@ namespace Devart.Foundation.SQLServer
                         current++;
                         _state = ((current & 0xff) << 8) | (int)TokenState.BlockComment;
                     }
+                    else
+                        continue;
                 }
                 else if (chx == _lineCommentEnd[0] && _reader.PeekChar2() == _lineCommentEnd[1])
                 {

@@ -6,7 +6,7 @@ namespace Devart.Foundation.SQLServer
 
 	public enum TokenState
 	{
-		Empty,
+		Invalid,
 		Number,
 		String,
 		Identifier,
@@ -16,6 +16,8 @@ namespace Devart.Foundation.SQLServer
 		Function,
 		LineComment,
 		BlockComment,
+		SpecialType,
+		Literal,
 	}
 
 	#endregion

@@ -25,7 +25,7 @@ namespace Devart.Foundation.SQLServer
 		private volatile bool fCancelRequested;
 		private volatile float fCompletePercent = 0;
 		private volatile bool fComplete = false;
-		private AutoResetEvent readThreadExitEvent;
+		private ManualResetEvent readThreadExitEvent;
 		private volatile bool fIsLastBatch = false;
 		private string fScriptBatch = null;
 		private float fScriptBatchCompletePercent = 0;
@@ -55,10 +55,10 @@ namespace Devart.Foundation.SQLServer
 				fScriptReader = new StreamReader(scriptStream, true);
 			else
 				fScriptReader = new StreamReader(scriptStream, encoding);
-			// With no encoding given, the reader detects it from a byte order mark; this encoding
-			// is then used to turn character counts into byte counts for progress.
-			fEncoding = fScriptReader.CurrentEncoding;
-			readThreadExitEvent = new AutoResetEvent(false);
+			// With no encoding given, the reader detects it from a byte order mark on its first read;
+			// the read thread then takes its encoding to turn character counts into byte counts for
+			// progress.
+			readThreadExitEvent = new ManualResetEvent(false);
 			// Starts signalled so the reader can hand over the first batch without waiting; the
 			// executor signals it again each time it takes a batch.
 			fBatchReleasedEvent = new AutoResetEvent(true);
@@ -72,8 +72,8 @@ namespace Devart.Foundation.SQLServer
 
 		/// <summary>
 		/// A batch may start only after a line break, optionally followed by spaces or tabs. The
-		/// two characters G and O in that position end the current batch, so a line such as "GOTO
-		/// x" also splits there.
+		/// two characters G and O in that position, not followed by a letter, digit or '_', end the
+		/// current batch.
 		/// </summary>
 		private void ReadScriptThreadProc()
 		{
@@ -91,18 +91,21 @@ namespace Devart.Foundation.SQLServer
 				while (!fCancelRequested)
 				{
 					int availableSize = bufferLastIndex - chInd;
-					// Keeps at least two characters ahead so the character after G can be checked.
-					// Reading stops only when nothing is left to look at.
-					if (availableSize < 2)
+					// Keeps at least three characters ahead so the two characters after G can be
+					// checked. Reading stops only when nothing is left to look at.
+					if (availableSize < 3)
 					{
 						int newSize = bufferLastIndex + readMinBytes;
 						if (buffer.Length < newSize)
 							Array.Resize<char>(ref buffer, newSize);
 						int red = fScriptReader.Read(buffer, bufferLastIndex, readMinBytes);
+						fEncoding = fScriptReader.CurrentEncoding;
 						if (red == 0 && availableSize == 0)
 							break;
 						bufferLastIndex += red;
 						availableSize += red;
+						if (red > 0 && availableSize < 3)
+							continue;
 					}
 					char c = buffer[chInd];
 					if (skipNextNewLine)
@@ -119,10 +122,10 @@ namespace Devart.Foundation.SQLServer
 					}
 					if (canStartBatch)
 					{
-						if ((c == 'G' || c == 'g') && availableSize > 0)
+						if ((c == 'G' || c == 'g') && availableSize > 1)
 						{
 							char c2 = buffer[chInd + 1];
-							if (c2 == 'O' || c2 == 'o')
+							if ((c2 == 'O' || c2 == 'o') && (availableSize == 2 || !char.IsLetterOrDigit(buffer[chInd + 2]) && buffer[chInd + 2] != '_'))
 							{
 								int batchEndIndex = chInd;
 								string script = new string(buffer, batchStartIndex, batchEndIndex - batchStartIndex);
@@ -220,13 +223,14 @@ namespace Devart.Foundation.SQLServer
 							if ((fConnection.State & ConnectionState.Open) != ConnectionState.Open)
 								fConnection.Open();
 							fCommand.CommandText = script;
-							// Reads through every row so that errors raised later in the batch
-							// come through and the cancel flag is checked between rows.
+							// Reads through every row of every result set so that errors raised
+							// later in the batch come through and the cancel flag is checked
+							// between rows.
 							using (var reader = fCommand.ExecuteReader())
 								do
 									if (reader.IsClosed)
 										break;
-								while (reader.Read() && !fCancelRequested);
+								while ((reader.Read() || reader.NextResult()) && !fCancelRequested);
 						}
 						catch (Exception e)
 						{
@@ -272,6 +276,10 @@ namespace Devart.Foundation.SQLServer
 
 		public void Dispose()
 		{
+			if (fDisposeConnection)
+				fConnection.Dispose();
+			if (fDisposeStream)
+				fScriptStream.Dispose();
 		}
 
 		public void Start()
@@ -283,8 +291,7 @@ namespace Devart.Foundation.SQLServer
 		}
 
 		/// <summary>
-		/// Returns true once the executor has finished; the event resets on a successful wait, so
-		/// only one waiter sees it.
+		/// Returns true once the executor has finished; the event stays set, so every waiter sees it.
 		/// </summary>
 		public bool WaitComplete(int milliseconds)
 		{

@@ -51,13 +51,14 @@ namespace Devart.Foundation.SQLServer
 						while (lexer.GetNextToken())
 						{
 							// Uses the lexer so "GO" inside strings or comments does not split the
-							// script. The position check skips a GO with no text before it since
-							// the previous one.
-							if (lexer.Token == TokenState.Keyword && string.Equals(lexer.TokenString, "GO", StringComparison.OrdinalIgnoreCase) && idx < lexer.PosEnd)
+							// script. The position check skips running a GO with no text before it
+							// since the previous one.
+							if (lexer.Token == TokenState.Keyword && string.Equals(lexer.TokenString, "GO", StringComparison.OrdinalIgnoreCase))
 							{
 								cmd.CommandText = fScript.Substring(idx, lexer.PosStart - idx);
+								if (idx < lexer.PosStart)
+									cmd.ExecuteNonQuery();
 								idx = lexer.PosEnd;
-								cmd.ExecuteNonQuery();
 							}
 						}
 					// Text after the last GO is run only if it holds more than white space.
