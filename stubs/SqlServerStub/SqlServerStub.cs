@@ -67,7 +67,7 @@ namespace Stubs
 				}
 			}
 			catch (SocketException) { }
-			catch (ObjectDisposedException) { }
+			catch (InvalidOperationException) { }
 		}
 
 		void Serve(TcpClient client)
