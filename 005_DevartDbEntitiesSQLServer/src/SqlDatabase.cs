@@ -832,7 +832,7 @@ namespace Devart.DbEntities.SQLServer
     }
 
     private IDbEntityCollection part_Types;
-    [Relation(typeof(SqlType), "DatabaseId", new string[] { "DatabaseId" })]
+    [Relation(typeof(SqlTypeBase), "DatabaseId", new string[] { "DatabaseId" })]
     [Category("Database")]
     [DisplayName("Programmability/Types/")]
     [LocalizedDescription("DescriptionOf_Type")]

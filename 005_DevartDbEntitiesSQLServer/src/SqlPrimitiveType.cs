@@ -11,7 +11,7 @@ namespace Devart.DbEntities.SQLServer
     {
         #region Entity Type
 
-        public override string EntityType { [MethodImpl(MethodImplOptions.NoInlining)] get { return SqlEntityTypeNames.PrimitiveType; } }
+        public override string EntityType { [MethodImpl(MethodImplOptions.NoInlining)] get { return SQLServerEntityTypes.PrimitiveType; } }
 
         #endregion
 

@@ -167,7 +167,7 @@ namespace Devart.DbEntities.SQLServer
                 // searched only on the first successful get.
                 IDbEntity refObj = refObjCol.GetEntityByID(this.systemTypeID);
                 if (refObj == null)
-                    throw new DbEntityNotFoundException(this.systemTypeID, String.Format(SqlEntitiesSR.EntityNotFoundByID, SqlEntityTypeNames.PrimitiveType, this.systemTypeID));
+                    throw new DbEntityNotFoundException(this.systemTypeID, String.Format(SqlEntitiesSR.EntityNotFoundByID, SQLServerEntityTypes.PrimitiveType, this.systemTypeID));
                 
                 // The cast throws InvalidCastException if the ID resolves to an entity that is not
                 // a primitive type.
