@@ -97,9 +97,9 @@ namespace Devart.DbEntities {
         catch (ArgumentException ex) {
           throw new InvalidOperationException(string.Format(DbEntitiesSR.EntitiesHaveSameID, objID), ex);
         }
-
-        FIDListVersion = FVersion;
       }
+
+      FIDListVersion = FVersion;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -36,8 +36,9 @@ namespace Devart.DbEntities {
       if (string.IsNullOrEmpty(parentEntityType))
         throw new ArgumentNullException("parentEntityType");
       // The walk starts at the parent, so the entity itself is never a candidate even if its own
-      // type matches. It reuses the parameter as the cursor and stops when a Parent returns null.
-      while ((entity = entity.Parent) != null) {
+      // type matches. It reuses the parameter as the cursor and stops at an entity whose Parent is
+      // not supported or not set.
+      while (entity.IsPartSupported("Parent") && entity.IsPartAvailable("Parent") && (entity = entity.Parent) != null) {
         // This is an ordinal, case-sensitive string comparison of type names.
         if (entity.EntityType == parentEntityType) {
           // An ancestor whose type name matches but which is not a T is skipped, and the walk

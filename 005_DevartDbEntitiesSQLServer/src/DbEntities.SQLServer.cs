@@ -888,11 +888,7 @@ namespace Devart.DbEntities.SQLServer
         
         public const string Functions = "Functions";
         
-        /// <summary>
-        /// The stored key text here differs from the constant's name. Code that builds keys from
-        /// collection names, rather than using this constant, will not match it.
-        /// </summary>
-        public const string Procedures = "Proceures";
+        public const string Procedures = "Procedures";
         
         public const string Synonyms = "Synonyms";
     }

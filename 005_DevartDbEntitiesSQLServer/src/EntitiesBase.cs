@@ -529,8 +529,9 @@ namespace Devart.DbEntities.SQLServer {
 		protected internal override bool OverrideIsPartSupported(string partName) {
 			switch(partName) {
 				case "SchemaName":
-				case "SchemaRef":
 					return true;
+				case "SchemaRef":
+					return SqlServerVersions.IsSQLServer2005OrHigher(ServerInfo.Version);
 			}
 			return base.OverrideIsPartSupported(partName);
 		}

@@ -644,10 +644,7 @@ namespace Devart.DbEntities.SQLServer
       [MethodImpl(MethodImplOptions.NoInlining)]
       get 
       {
-        // Partitions is gated on a stricter version than the one OverrideIsPartSupported uses for
-        // this part. So on a server that passes the 2005 check but is below SQLServer2008Min,
-        // IsPartSupported reports true while this getter throws PartNotSupportedException.
-        if (ServerInfo.Version < SqlServerVersions.SQLServer2008Min)
+        if (ServerInfo.Version < SqlServerVersions.SQLServer2005Min)
           throw new PartNotSupportedException("Partitions", this);
         if (testPartitions == null)
           throw new PartNotAvailableException("Partitions", this);

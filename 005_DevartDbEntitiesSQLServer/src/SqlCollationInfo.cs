@@ -36,7 +36,7 @@ namespace Devart.DbEntities.SQLServer
     /// This maps full collation names to legacy sort identifiers. It is filled on first use by
     /// FillKatmaiCollationSortID. A name missing from the table gets a sort identifier of 0.
     /// </summary>
-    private static Dictionary<string, int> KatmaiCollationSortID = new Dictionary<string, int>(200);
+    private static Dictionary<string, int> KatmaiCollationSortID = new Dictionary<string, int>(200, StringComparer.OrdinalIgnoreCase);
 
     /// <summary>
     /// Returns the cached description for a collation name, creating it on first request. A null or

@@ -55,9 +55,7 @@ namespace Devart.DbEntities.SQLServer
         case "DatabaseRoles":
         case "ApplicationRoles":
         case "Functions":
-        // This spelling is the key shared with the Procedures property and the other two switches,
-        // so it must stay identical everywhere.
-        case "Proceures":
+        case "Procedures":
           return true;
         // Parts from here to the next group are offered only when ServerInfo.Version is SQL Server
         // 2005 or later. On older servers they are hidden, even if a backing field was filled.
@@ -156,7 +154,7 @@ namespace Devart.DbEntities.SQLServer
           return part_ApplicationRoles != null;
         case "Functions":
           return part_Functions != null;
-        case "Proceures":
+        case "Procedures":
           return part_Proceures != null;
         case "Synonyms":
           return part_Synonyms != null;
@@ -260,7 +258,7 @@ namespace Devart.DbEntities.SQLServer
           return part_ApplicationRoles;
         case "Functions":
           return part_Functions;
-        case "Proceures":
+        case "Procedures":
           return part_Proceures;
         case "Synonyms":
           return part_Synonyms;
@@ -753,7 +751,7 @@ namespace Devart.DbEntities.SQLServer
     {
       // The key here must equal the case label in all three switches.
       [MethodImpl(MethodImplOptions.NoInlining)]
-      get { return GetPartValue<IDbEntityCollection>(part_Proceures, "Proceures"); }
+      get { return GetPartValue<IDbEntityCollection>(part_Proceures, "Procedures"); }
       [MethodImpl(MethodImplOptions.NoInlining)]
       internal set { this.part_Proceures = value; }
     }

@@ -72,10 +72,10 @@ namespace Devart.DbEntities.SQLServer {
     private static void GetCulture(IDbEntity masterEntity, out CultureInfo culture, out CompareOptions options) {
       SqlDatabase sqlDatabase = null;
       // Walks up the parents until a database is found. The walk stops early at an entity whose
-      // Parent part is not loaded.
+      // Parent part is not supported or not loaded.
       for (; masterEntity != null && sqlDatabase == null; masterEntity = masterEntity.Parent) {
         sqlDatabase = masterEntity as SqlDatabase;
-        if (!masterEntity.IsPartAvailable("Parent"))
+        if (!masterEntity.IsPartSupported("Parent") || !masterEntity.IsPartAvailable("Parent"))
           break;
       }
 

@@ -100,10 +100,8 @@ namespace Devart.DbEntities.SQLServer
 
     public int PartitionOrdinal
     {
-      // This getter checks the "SortOrder" part, not a part of its own, so its availability
-      // follows SortOrder.
       [MethodImpl(MethodImplOptions.NoInlining)]
-      get { return GetPartValue<int>(ref _PartitionOrdinal, "SortOrder"); }
+      get { return GetPartValue<int>(ref _PartitionOrdinal, "PartitionOrdinal"); }
       [MethodImpl(MethodImplOptions.NoInlining)]
       internal set { _PartitionOrdinal = value; }
     }

@@ -5,12 +5,14 @@ namespace Devart.DbEntities.SQLServer {
 	public static class SqlNameConverter {
 		static Dictionary<string, SqlDataType> _ms_DataTypes_ = new Dictionary<string, SqlDataType>();
 		static Dictionary<SqlDataType, string> _ms_Values_ = new Dictionary<SqlDataType, string>();
+		static volatile bool _ms_DataTypesFilled_;
+		static volatile bool _ms_ValuesFilled_;
 
 		static void Initialize_DataTypes() {
-			// The count is checked before taking the lock so that lookups after the table is
-			// filled skip locking. It is checked again inside the lock so that a second caller
-			// does not add the same keys and get an exception from Add.
-			if (_ms_DataTypes_.Count != 0)
+			// The flag, set once the table is filled, is checked before taking the lock so that
+			// lookups after that skip locking. The count is checked inside the lock so that a
+			// second caller does not add the same keys and get an exception from Add.
+			if (_ms_DataTypesFilled_)
 				return;
 			lock (_ms_DataTypes_) {
 				if (_ms_DataTypes_.Count != 0)
@@ -52,13 +54,14 @@ namespace Devart.DbEntities.SQLServer {
 				_ms_DataTypes_.Add("varbinary", SqlDataType.VarBinary);
 				_ms_DataTypes_.Add("varchar", SqlDataType.VarChar);
 				_ms_DataTypes_.Add("xml", SqlDataType.XML);
+				_ms_DataTypesFilled_ = true;
 			}
 		}
 
 		static void Initialize_Values() {
 			// This uses the same two-step check as the name table, with this dictionary as its own
 			// lock object.
-			if (_ms_Values_.Count != 0)
+			if (_ms_ValuesFilled_)
 				return;
 			lock (_ms_Values_) {
 				if (_ms_Values_.Count != 0)
@@ -99,6 +102,7 @@ namespace Devart.DbEntities.SQLServer {
 				_ms_Values_.Add(SqlDataType.VarBinary, "varbinary");
 				_ms_Values_.Add(SqlDataType.VarChar, "varchar");
 				_ms_Values_.Add(SqlDataType.XML, "xml");
+				_ms_ValuesFilled_ = true;
 			}
 		}
 

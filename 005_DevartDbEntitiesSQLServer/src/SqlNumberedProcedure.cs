@@ -63,9 +63,7 @@ namespace Devart.DbEntities.SQLServer
         case "ExecuteAsPrincipalRef":
           return fExecuteAsPrincipalRef;
         case "ProcNumber":
-          // Returns the ID from the base class as it is; the ProcNumber property casts the same
-          // value to int.
-          return ID;
+          return ProcNumber;
         case "Definition":
           return Definition;
         case "IsEncrypted":

@@ -42,6 +42,13 @@ namespace Devart.DbEntities.SQLServer
       [MethodImpl(MethodImplOptions.NoInlining)]
       get { return "Permission"; }
     }
+
+    // Permissions have no ID part.
+    protected internal override bool IsIDSupported
+    {
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      get { return false; }
+    }
     #endregion
     #region Public Parts
 
@@ -106,9 +113,6 @@ namespace Devart.DbEntities.SQLServer
         case "GrantorRef":
         case "EntityRef":
           return true;
-        // Permissions have no ID part, so this overrides whatever the base class reports for "ID".
-        case "ID":
-          return false;
       }
       return base.OverrideIsPartSupported(partName);
     }

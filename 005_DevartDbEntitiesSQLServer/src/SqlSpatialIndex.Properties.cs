@@ -40,7 +40,7 @@ namespace Devart.DbEntities.SQLServer
 
         public string TesselationScheme {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return GetPartValue<string>(tesselationScheme, "Type"); }
+            get { return GetPartValue<string>(tesselationScheme, "TesselationScheme"); }
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal set { tesselationScheme = value; }
         }

@@ -279,16 +279,15 @@ namespace Devart.DbEntities.SQLServer
         private static Dictionary<SqlDataType, SqlDataType> builtinTypeDict2000;
         private static Dictionary<SqlDataType, SqlDataType> builtinTypeDict2005;
         private static Dictionary<SqlDataType, SqlDataType> builtinTypeDict2008;
+        private static volatile bool builtinTypeDictsFilled;
 
         /// <summary>
-        /// Double-checked lock: the outer null test skips locking once built. builtinTypeDict2000
-        /// is assigned before the 2005 and 2008 tables are filled, so another thread can pass the
-        /// outer test and see them null or half-filled.
+        /// Double-checked lock: the outer test skips locking once all three tables are filled.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         static private void Initialize()
         {
-            if (builtinTypeDict2000 == null)
+            if (!builtinTypeDictsFilled)
             {
                 lock (syncRoot)
                 {
@@ -349,6 +348,7 @@ namespace Devart.DbEntities.SQLServer
                         builtinTypeDict2008.Add(SqlDataType.HierarchyID, SqlDataType.CLR);
                         builtinTypeDict2008.Add(SqlDataType.Geometry, SqlDataType.CLR);
                         builtinTypeDict2008.Add(SqlDataType.Geography, SqlDataType.CLR);
+                        builtinTypeDictsFilled = true;
                     }
                 }
             }

@@ -80,8 +80,8 @@ namespace Devart.DbEntities.SQLServer
       {
         SqlIndexColumn source = (SqlIndexColumn)_indexColumns[i];
         // Included columns are stored in the index but are not part of the key, so they are
-        // skipped.
-        if (!source.IsIncluded)
+        // skipped. On servers without included columns every column is a key column.
+        if (!source.IsPartSupported("IsIncluded") || !source.IsIncluded)
         {
           SqlIndexColumn iColumn = new SqlIndexColumn();
           // Each copy is given this key as Parent, so ColumnRef on the copy walks through the

@@ -419,11 +419,7 @@ namespace Devart.DbEntities.SQLServer
 		private Nullable<bool> usesQuotedIdentifier;
 		private Nullable<bool> usesDatabaseCollation;
 		private Nullable<bool> hasUncheckedAssemblyData;
-		/// <summary>
-		/// This field starts as false rather than null, so IsDateCorrelationView reports as
-		/// available and returns false before any value has been loaded.
-		/// </summary>
-		private Nullable<bool> isDateCorrelationView = false;
+		private Nullable<bool> isDateCorrelationView;
 		private Nullable<bool> isTrackedByCDC;
 		private Nullable<bool> isPublished;
 		private Nullable<bool> isSchemaPublished;

@@ -84,13 +84,17 @@ namespace Devart.EntityExplorer
     public IEntityNode this[int index]
     {
       get { return fList[index]; }
-      // Replacing a node bumps the counter but raises no per-item event, so listeners only learn
-      // of it through BatchChange after a suspended batch.
+      // Replacing a node is reported as the removal of the old node and the addition of the new one.
       set
       {
         EnsureChangeList();
+        IEntityNode node = fList[index];
         fList[index] = value;
         changeCount++;
+        if (!suspendCount && nodeRemoved != null)
+          nodeRemoved(this, node);
+        if (!suspendCount && nodeAdded != null)
+          nodeAdded(this, value, index);
       }
     }
 
