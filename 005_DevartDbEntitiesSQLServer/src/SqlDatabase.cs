@@ -737,10 +737,6 @@ namespace Devart.DbEntities.SQLServer
       internal set { this.part_Functions = value; }
     }
 
-    /// <summary>
-    /// The field and part key use the spelling shared with the switches, while the public property
-    /// is named Procedures. Renaming one without the others breaks the lookup.
-    /// </summary>
     private IDbEntityCollection part_Proceures;
     [Relation(typeof(SqlProcedure), "DatabaseId", new string[] { "DatabaseId" })]
     [Category("Database")]
