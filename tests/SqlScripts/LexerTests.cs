@@ -4,7 +4,7 @@ using System.Text;
 using Devart.Foundation.SQLServer;
 using Xunit;
 
-namespace BackEnd.Tests.SqlServer
+namespace BackEnd.Tests.SqlScripts
 {
 	public class LexerTests
 	{

@@ -10,7 +10,7 @@ using Devart.Foundation.SQLServer;
 using Stubs;
 using Xunit;
 
-namespace BackEnd.Tests.SqlServer
+namespace BackEnd.Tests.SqlScripts
 {
 	public class ExecutorTests
 	{
