@@ -12,8 +12,6 @@ using Devart.AppCore.Services;
 
 using Devart.Foundation;
 
-using TraceLevel = System.Diagnostics.TraceLevel;
-
 namespace Devart.AppCore
 {
 	/// <summary>
@@ -90,12 +88,14 @@ namespace Devart.AppCore
 				if (!this.core.IsFileSystemDefined)
 					this.core.FS = new IntrinsicFileSystemWrapper();
 
+				this.assemblyLocationPath = AppDomain.CurrentDomain.BaseDirectory;
+
 				// The tracer reads core.FS, so it has to come after the file system is set.
 				InternalInitialize_Tracer(); // use only not null filesystem
 
 				#region Application Entry Point
 
-				if (this.core.Tracer != null && this.core.Tracer.TraceLevel >= TraceLevel.Info)
+				if (this.core.Tracer != null && this.core.Tracer.TraceLevel >= TraceLevel.Information)
 					this.core.Tracer.Information("Application started.");
 
 				#endregion
@@ -106,9 +106,6 @@ namespace Devart.AppCore
 				// The cache lives under the per-user local application data folder named by
 				// UserSettingsFolderName.
 				this.pluginsCachePath = Path.Combine(userFolder, "plugins.cache");
-				// This is read only after InternalInitialize_Tracer has run, so the tracer is
-				// initialized with a null base path.
-				this.assemblyLocationPath = AppDomain.CurrentDomain.BaseDirectory;
 
 				InternalInitialize_Options();
 			}
@@ -403,7 +400,7 @@ namespace Devart.AppCore
 					// knows it exists; none of its other nodes are merged.
 					if (!IsPluginActiveCore(pluginId, !defaultDisable))
 					{
-						if (this.core.Tracer != null && this.core.Tracer.TraceLevel >= TraceLevel.Info)
+						if (this.core.Tracer != null && this.core.Tracer.TraceLevel >= TraceLevel.Information)
 							this.core.Tracer.Information("The plugin '{0}' is turned off.", pluginId);
 
 						// merge only info-node (to inform tool about existing of plugin)
@@ -462,7 +459,7 @@ namespace Devart.AppCore
 			if (this.core.Tracer != null && this.core.Tracer.TraceLevel >= TraceLevel.Verbose)
 				this.core.Tracer.Write("Finish merge manifest files.");
 
-			if (this.core.Tracer != null && this.core.Tracer.TraceLevel >= TraceLevel.Info)
+			if (this.core.Tracer != null && this.core.Tracer.TraceLevel >= TraceLevel.Information)
 				this.core.Tracer.Information("{0} of {1} plugins' manifest files successfully merged.", succeeded, total);
 
 			return result;

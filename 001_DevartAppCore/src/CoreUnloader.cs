@@ -5,6 +5,7 @@ using System.Runtime;
 using Devart.AppCore.Contracts;
 using Devart.AppCore.Plugins;
 using Devart.AppCore.Services;
+using Devart.Foundation;
 
 namespace Devart.AppCore
 {
@@ -19,12 +20,12 @@ namespace Devart.AppCore
 		{
 			try
 			{
-				if (core.Tracer != null && core.Tracer.TraceLevel >= System.Diagnostics.TraceLevel.Verbose)
+				if (core.Tracer != null && core.Tracer.TraceLevel >= TraceLevel.Verbose)
 					core.Tracer.Write("Unload the core.");
 
 				CheckUnloadOptions(unloadParams);
 
-				if (core.Tracer != null && core.Tracer.TraceLevel >= System.Diagnostics.TraceLevel.Verbose)
+				if (core.Tracer != null && core.Tracer.TraceLevel >= TraceLevel.Verbose)
 					core.Tracer.Write("Unload service manager.");
 
 				ServiceManager svcManager = (ServiceManager)core.Services;
@@ -35,7 +36,7 @@ namespace Devart.AppCore
 
 				core.Services = null;
 
-				if (core.Tracer != null && core.Tracer.TraceLevel >= System.Diagnostics.TraceLevel.Verbose)
+				if (core.Tracer != null && core.Tracer.TraceLevel >= TraceLevel.Verbose)
 					core.Tracer.Write("Unload plugin manager.");
 
 				PluginManager plManager = (PluginManager)core.Plugins;
@@ -44,7 +45,7 @@ namespace Devart.AppCore
 
 				core.Plugins = null;
 
-				if (core.Tracer != null && core.Tracer.TraceLevel >= System.Diagnostics.TraceLevel.Verbose)
+				if (core.Tracer != null && core.Tracer.TraceLevel >= TraceLevel.Verbose)
 					core.Tracer.Write("Dispose SR manager.");
 
 				StringResourceManager srManager = (StringResourceManager)core.SR;
@@ -53,12 +54,12 @@ namespace Devart.AppCore
 
 				core.SR = null;
 
-				if (core.Tracer != null && core.Tracer.TraceLevel >= System.Diagnostics.TraceLevel.Verbose)
+				if (core.Tracer != null && core.Tracer.TraceLevel >= TraceLevel.Verbose)
 					core.Tracer.Write("Release data tree.");
 
 				core.Tree = null;
 
-				if (core.Tracer != null && core.Tracer.TraceLevel >= System.Diagnostics.TraceLevel.Info)
+				if (core.Tracer != null && core.Tracer.TraceLevel >= TraceLevel.Information)
 					core.Tracer.Information("Application ended.");
 
 				// The tracer is cleared last so every earlier shutdown step can still be logged.

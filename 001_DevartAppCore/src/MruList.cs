@@ -139,8 +139,10 @@ namespace Devart.AppCore
 			// and storage always work on a single type.
 			if (item.GetType() != m_ItemOptions[0].ValuesType)
 			{
-				if (!ConvertOptionValue<object>(m_ItemOptions[0], item, out item))
+				object converted;
+				if (!ConvertToOptionValue(m_ItemOptions[0], item, out converted))
 					throw new ArgumentException(string.Format("The items must be of type '{0}' and cannot be converted from type '{1}'.", m_ItemOptions[0].ValuesType.FullName, item.GetType().FullName), "item");
+				item = converted;
 			}
 
 			// Remove the duplicating items if exist
@@ -168,8 +170,10 @@ namespace Devart.AppCore
 				throw new ArgumentNullException("item");
 			if (item.GetType() != m_ItemOptions[0].ValuesType)
 			{
-				if (!ConvertOptionValue<object>(m_ItemOptions[0], item, out item))
+				object converted;
+				if (!ConvertToOptionValue(m_ItemOptions[0], item, out converted))
 					throw new ArgumentException(string.Format("The items must be of type '{0}' and cannot be converted from type '{1}'.", m_ItemOptions[0].ValuesType.FullName, item.GetType().FullName), "item");
+				item = converted;
 			}
 
 			int offset = 0;

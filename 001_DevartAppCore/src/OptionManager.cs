@@ -39,7 +39,7 @@ namespace Devart.AppCore
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Dispose()
 		{
-			if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+			if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 				tracer.Write("Dispose option manager.");
 
 			if (this.sets != null)
@@ -50,7 +50,7 @@ namespace Devart.AppCore
 
 					if (disposable != null)
 					{
-						if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+						if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 							tracer.Write("Dispose option set '{0}'.", pair.Key);
 
 						try
@@ -59,7 +59,7 @@ namespace Devart.AppCore
 						}
 						catch (Exception exception)
 						{
-							if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+							if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 								tracer.Error("Failed to dispose option set '{0}': {1} ({2})", pair.Key, exception.Message, exception.GetType().FullName);
 
 							throw;
@@ -70,7 +70,7 @@ namespace Devart.AppCore
 				this.sets = null;
 			}
 
-			if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+			if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 				tracer.Write("Option manager disposed.");
 
 			this.core = null;
@@ -150,12 +150,12 @@ namespace Devart.AppCore
 
 			if (this.optionChanged != null)
 			{
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 					tracer.Write("Start raise 'OptionChanged' event for the option '{0}' in '{1}'.", optionID, setID);
 
 				this.optionChanged(setID, optionID);
 
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 					tracer.Write("Finish raise 'OptionChanged' event for the option '{0}' in '{1}'.", optionID, setID);
 			}
 		}
@@ -192,8 +192,7 @@ namespace Devart.AppCore
 			if (!ValidateOptionSet(handle, false))
 				return false;
 
-			// Reads the current value, not the default, through TryGetValue.
-			return handle.Set.TryGetValue<T>(optionID, out defaultValue);
+			return handle.Set.TryGetDefaultValue<T>(optionID, out defaultValue);
 		}
 
 		#endregion
@@ -247,12 +246,12 @@ namespace Devart.AppCore
 
 			if (this.optionChanged != null)
 			{
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 					tracer.Write("Start raise 'OptionChanged' event for the option set '{0}'.", optionSetID);
 
 				this.optionChanged(optionSetID, null);
 
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 					tracer.Write("Finish raise 'OptionChanged' event for the option set '{0}'.", optionSetID);
 			}
 		}
@@ -303,12 +302,12 @@ namespace Devart.AppCore
 
 			if (this.optionChanged != null)
 			{
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 					tracer.Write("Start raise 'OptionChanged' event for options in '{0}'.", setID);
 
 				this.optionChanged(setID, null);
 
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 					tracer.Write("Finish raise 'OptionChanged' event for options in '{0}'.", setID);
 			}
 		}
@@ -319,7 +318,7 @@ namespace Devart.AppCore
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void CheckForOutsideChanges()
 		{
-			if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+			if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 				tracer.Write("Check for outside option changes.");
 
 			IList<KeyValuePair<string, IList<OptionSetHandle>>> list = GroupOptionSets();
@@ -386,7 +385,7 @@ namespace Devart.AppCore
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void Initialize(IDataTree tree, string isolatedOptionsFolder, string sharedOptionsFolder)
 		{
-			if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+			if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 				tracer.Write("Initialization of option manager started.");
 
 			if (tree == null)
@@ -402,7 +401,7 @@ namespace Devart.AppCore
 			// shared sets that are not DedicatedStorage share one "Options.xml".
 			if (string.Equals(isolatedOptionsFolder, sharedOptionsFolder, StringComparison.OrdinalIgnoreCase))
 			{
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.Medium)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
 					tracer.Warning("The folder for shared options is the same as for isolated options: '{0}'.", isolatedOptionsFolder);
 			}
 
@@ -417,7 +416,7 @@ namespace Devart.AppCore
 			{
 				if (optionsNode.Items == null || optionsNode.Items.Count == 0)
 				{
-					if (tracer != null && tracer.TraceLevel >= TraceLevel.Medium)
+					if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
 						tracer.Warning("A data tree contains node '{0}' wich has no items (option sets).", "/options");
 				}
 				else
@@ -430,12 +429,12 @@ namespace Devart.AppCore
 						{
 							if (string.IsNullOrEmpty(handle.OptionSetID) || string.IsNullOrEmpty(handle.PluginID))
 							{
-								if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+								if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 									tracer.Error("An option set is registered incorrectly: ID='{0}', PluginID='{1}'", handle.OptionSetID, handle.PluginID);
 							}
 							else if (this.sets.ContainsKey(handle.OptionSetID))
 							{
-								if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+								if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 									tracer.Error("The option set '{0}' is already registered.", handle.OptionSetID);
 							}
 							else
@@ -444,13 +443,13 @@ namespace Devart.AppCore
 								// and rewrites the common file.
 								if ((handle.Flags & OptionSetFlags.Volatile) == OptionSetFlags.Volatile && (handle.Flags & OptionSetFlags.DedicatedStorage) == 0)
 								{
-									if (tracer != null && tracer.TraceLevel >= TraceLevel.Medium)
+									if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
 										tracer.Warning("The option set '{0}' has 'Volatile' flag, but has no 'DedicatedStorage' flag set. This may impact the performance.", handle.OptionSetID);
 								}
 
 								this.sets.Add(handle.OptionSetID, handle);
 
-								if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+								if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 									tracer.Write("An option set is successfully registered: ID='{0}', PluginID='{1}', ClassName='{2}'.", handle.OptionSetID, handle.PluginID, handle.ClassName ?? "");
 							}
 						}
@@ -459,11 +458,11 @@ namespace Devart.AppCore
 			}
 			else
 			{
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.Medium)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
 					tracer.Warning("A data tree doesn't contain '{0}' node.", "/options");
 			}
 
-			if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+			if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 				tracer.Write("Initialization of option manager finished.");
 		}
 
@@ -480,7 +479,7 @@ namespace Devart.AppCore
 
 			if (!string.Equals(item.Type, "set", StringComparison.OrdinalIgnoreCase))
 			{
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 					tracer.Error("An item has type of '{0}', but '{1}' expected.", item.Type, "set");
 
 				return null;
@@ -506,7 +505,7 @@ namespace Devart.AppCore
 
 						if (string.IsNullOrEmpty(handle.ClassName))
 						{
-							if (tracer != null && tracer.TraceLevel >= TraceLevel.Medium)
+							if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
 								tracer.Warning("The option set '{0}' has the named-value '{1}' with empty value.", handle.OptionSetID, "ClassName");
 						}
 					}
@@ -514,7 +513,7 @@ namespace Devart.AppCore
 					{
 						if (string.IsNullOrEmpty(value))
 						{
-							if (tracer != null && tracer.TraceLevel >= TraceLevel.Medium)
+							if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
 								tracer.Warning("The option set '{0}' has the named-value '{1}' with empty value.", handle.OptionSetID, "flags");
 						}
 						else
@@ -535,7 +534,7 @@ namespace Devart.AppCore
 								}
 								else
 								{
-									if (tracer != null && tracer.TraceLevel >= TraceLevel.Medium)
+									if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
 										tracer.Warning("The option set '{0}' has unknown flag '{1}'.", handle.OptionSetID, val);
 								}
 							}
@@ -543,7 +542,7 @@ namespace Devart.AppCore
 					}
 					else
 					{
-						if (tracer != null && tracer.TraceLevel >= TraceLevel.Medium)
+						if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
 							tracer.Warning("An 'option set' item has unknown named value '{0}' with value '{1}'.", name, value);
 					}
 				}
@@ -577,7 +576,7 @@ namespace Devart.AppCore
 					return null;
 			}
 
-			if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+			if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 				tracer.Write("Create options set '{0}' from plugin '{1}'.", optionSetID, pluginID);
 
 			OptionSet set = null;
@@ -588,7 +587,7 @@ namespace Devart.AppCore
 
 				if (services == null)
 				{
-					if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+					if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 						tracer.Error("Failed to create the options set '{0}' from the plugin '{1}', because the service manager is not available.", optionSetID, pluginID);
 
 					if (throwOnError)
@@ -607,7 +606,7 @@ namespace Devart.AppCore
 					}
 					catch (Exception exception)
 					{
-						if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+						if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 							tracer.Error("Failed to create the options set '{0}', because the plugin '{1}' didn't provide a 'option set factory' object: {2} ({3})", optionSetID, pluginID, exception.Message, exception.GetType().FullName);
 
 						throw;
@@ -617,7 +616,7 @@ namespace Devart.AppCore
 				{
 					if (!services.TryGetPluginService(pluginID, true, out factory))
 					{
-						if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+						if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 							tracer.Error("Failed to create the options set '{0}', because the plugin '{1}' didn't provide a 'option set factory' object.", optionSetID, pluginID);
 
 						return null;
@@ -628,8 +627,8 @@ namespace Devart.AppCore
 
 				if (set == null)
 				{
-					if (tracer != null && tracer.TraceLevel >= TraceLevel.Medium)
-						tracer.Warning("The plugin '{1}' returned NULL when was asked to create the option set '{1}'.", pluginID, optionSetID);
+					if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
+						tracer.Warning("The plugin '{0}' returned NULL when was asked to create the option set '{1}'.", pluginID, optionSetID);
 
 					if (throwOnError)
 						throw new ArgumentException(string.Format("The plugin '{0}' failed to create option set '{1}' via factory.", pluginID, optionSetID));
@@ -643,7 +642,7 @@ namespace Devart.AppCore
 
 				if (pluginManager == null)
 				{
-					if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+					if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 						tracer.Error("Failed to create the options set '{0}' from the plugin '{1}', because the plugin manager is not available.", optionSetID, pluginID);
 
 					if (throwOnError)
@@ -660,7 +659,7 @@ namespace Devart.AppCore
 				}
 				catch (Exception exception)
 				{
-					if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+					if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 						tracer.Error("Failed to create the options set '{0}', because the plugin '{1}' has failed to load: {2} ({3})", optionSetID, pluginID, exception.Message, exception.GetType().FullName);
 
 					if (throwOnError)
@@ -671,7 +670,7 @@ namespace Devart.AppCore
 
 				Assembly assembly = plugin.GetType().Assembly;
 
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 					tracer.Write("Find type '{0}' in assembly '{1}'.", className, assembly.FullName);
 
 				Type type;
@@ -683,7 +682,7 @@ namespace Devart.AppCore
 				}
 				catch (Exception exception)
 				{
-					if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+					if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 						tracer.Error("Failed to create the options set '{0}', because the type '{1}' failed to load from assembly '{2}': {3} ({4})", optionSetID, className, assembly.FullName, exception.Message, exception.GetType().FullName);
 
 					if (throwOnError)
@@ -697,7 +696,7 @@ namespace Devart.AppCore
 
 				if (ctor == null)
 				{
-					if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+					if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 						tracer.Error("Failed to create the options set '{0}', because the type '{1}' doesn't have a default constructor.", optionSetID, type.FullName);
 
 					if (throwOnError)
@@ -714,7 +713,7 @@ namespace Devart.AppCore
 				}
 				catch (Exception exception)
 				{
-					if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+					if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 						tracer.Error("Failed to create the options set '{0}', because the call of constructor on type '{1}' threw an exception: {2} ({3})", optionSetID, type.FullName, exception.Message, exception.GetType().FullName);
 
 					if (throwOnError)
@@ -727,7 +726,7 @@ namespace Devart.AppCore
 
 				if (set == null)
 				{
-					if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+					if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 						tracer.Error("Failed to create the options set '{0}', because the type '{1}' doesn't inherit '{2}' class.", optionSetID, type.FullName, typeof(OptionSet).FullName);
 
 					if (throwOnError)
@@ -737,7 +736,7 @@ namespace Devart.AppCore
 				}
 			}
 
-			if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+			if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 				tracer.Write("The options set '{0}' from plugin '{1}' successfully created.", optionSetID, pluginID);
 
 			return set;
@@ -763,7 +762,7 @@ namespace Devart.AppCore
 				{
 					if (handle.Set == null)
 					{
-						if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+						if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 							tracer.Write("Validate option set '{0}'.", handle.OptionSetID);
 
 						handle.Set = CreateOptionSet(handle.PluginID, handle.OptionSetID, handle.ClassName, throwOnError);
@@ -771,7 +770,7 @@ namespace Devart.AppCore
 						if (handle.Set == null)
 							return false;
 
-						if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+						if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 							tracer.Write("Reset values to defaults in the option set '{0}'.", handle.OptionSetID);
 
 						try
@@ -782,7 +781,7 @@ namespace Devart.AppCore
 						}
 						catch (Exception exception)
 						{
-							if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+							if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 								tracer.Error("Failed to reset values in the option set '{0}': {1} ({2})", handle.OptionSetID, exception.Message, exception.GetType().FullName);
 
 							if (throwOnError)
@@ -808,7 +807,7 @@ namespace Devart.AppCore
 				}
 				catch (Exception exception)
 				{
-					if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+					if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 						tracer.Error("Failed to refresh option set '{0}': {1} ({2})", handle.OptionSetID, exception.Message, exception.GetType().FullName);
 
 					if (throwOnError)
@@ -841,7 +840,7 @@ namespace Devart.AppCore
 			// fingerprint later and triggers a re-check.
 			int time = GetFileSystemTimestamp(filePath);
 
-			if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+			if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 				tracer.Write("Load values for the option set '{0}' from file '{1}'.", handle.OptionSetID, filePath);
 
 			Dictionary<string, Dictionary<string, string>> optionSets = LoadOptionSets(filePath, handle.OptionSetID, throwOnError);
@@ -877,7 +876,7 @@ namespace Devart.AppCore
 					return false;
 			}
 
-			if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+			if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 				tracer.Write("Save values for the option set '{0}'.", handle.OptionSetID);
 
 			List<OptionSetHandle> handles = new List<OptionSetHandle>(1);
@@ -891,7 +890,7 @@ namespace Devart.AppCore
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SaveAll()
 		{
-			if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+			if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 				tracer.Write("Save all options.");
 
 			IList<KeyValuePair<string, IList<OptionSetHandle>>> pairs = GroupOptionSets();
@@ -902,7 +901,7 @@ namespace Devart.AppCore
 				SaveOptionSets(pair.Key, pair.Value);
 			}
 
-			if (tracer != null && tracer.TraceLevel >= TraceLevel.Middle)
+			if (tracer != null && tracer.TraceLevel >= TraceLevel.Information)
 				tracer.Information("All options were successfully saved.");
 		}
 
@@ -920,7 +919,7 @@ namespace Devart.AppCore
 			if (handles == null)
 				throw new ArgumentNullException("handles");
 
-			if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+			if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 				tracer.Write("Save {0} option sets to file '{1}'.", handles.Count, filePath);
 
 			int timestamp = -1;
@@ -997,7 +996,7 @@ namespace Devart.AppCore
 
 				if (!core.FS.DirectoryExists(directoryPath))
 				{
-					if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+					if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 						tracer.Write("The directory '{0}' does not exit. Create it.", directoryPath);
 
 					core.FS.CreateDirectory(directoryPath);
@@ -1013,7 +1012,7 @@ namespace Devart.AppCore
 				}
 				catch(Exception exception)
 				{
-					if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+					if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 						tracer.Error("Failed to open file '{0}' for writing: {1} ({2})", filePath, exception.Message, exception.GetType().FullName);
 
 					throw;
@@ -1027,7 +1026,7 @@ namespace Devart.AppCore
 					}
 					catch (Exception exception)
 					{
-						if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+						if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 							tracer.Error("Failed to save options to file '{0}': {1} ({2})", filePath, exception.Message, exception.GetType().FullName);
 
 						throw;
@@ -1042,7 +1041,7 @@ namespace Devart.AppCore
 				// for an outside change.
 				timestamp = GetFileSystemTimestamp(filePath);
 
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 					tracer.Write("{0} option sets were successfully saved to file '{1}'.", handles.Count, filePath);
 			}
 
@@ -1085,7 +1084,7 @@ namespace Devart.AppCore
 			}
 			catch (Exception exception)
 			{
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 					tracer.Error("Failed to open file '{0}' to load option set '{1}': {2} ({3})", filePath, optionSetID, exception.Message, exception.GetType().FullName);
 
 				if (throwOnError)
@@ -1107,7 +1106,7 @@ namespace Devart.AppCore
 				}
 				catch (Exception exception)
 				{
-					if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+					if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 						tracer.Error("Failed to load options from file '{0}' for option set '{1}': {2} ({3})", filePath, optionSetID, exception.Message, exception.GetType().FullName);
 
 					if (throwOnError)
@@ -1126,7 +1125,7 @@ namespace Devart.AppCore
 
 		/// <summary>
 		/// DedicatedStorage gives "Options.&lt;ID&gt;.xml"; otherwise all sets in the folder share
-		/// "Options.xml". The folder is the shared folder whenever both Shared bits are set.
+		/// "Options.xml". The folder is the shared folder whenever the Shared bit is set.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string GetOptionSetFilePath(string optionSetID, OptionSetFlags flags)
@@ -1195,7 +1194,7 @@ namespace Devart.AppCore
 				{
 					if (reader.NodeType == XmlNodeType.Element)
 					{
-						if (!string.Equals(reader.LocalName, "Set", StringComparison.OrdinalIgnoreCase) && !string.Equals(reader.NamespaceURI, OptionsNamespace, StringComparison.Ordinal))
+						if (!string.Equals(reader.LocalName, "Set", StringComparison.OrdinalIgnoreCase) || !string.Equals(reader.NamespaceURI, OptionsNamespace, StringComparison.Ordinal))
 							throw new XmlException(string.Format("Unexpected element '{0}'.", reader.LocalName), null, reader.LineNumber, reader.LinePosition);
 
 						bool isEmpty = reader.IsEmptyElement;
@@ -1621,22 +1620,16 @@ namespace Devart.AppCore
 			internal int StorageModificationTimestamp = -1;
 		}
 
-		/// <summary>
-		/// Shared is 0x6, so it contains the Volatile bit (0x2). Every test of the form "(Flags
-		/// &amp; Volatile) == Volatile" is therefore also true for a Shared set, and such a set is
-		/// saved on each change and re-checked on each access.
-		/// </summary>
 		internal enum OptionSetFlags
 		{
 			None                = 0x00000000,
 			DedicatedStorage    = 0x00000001,
 			Volatile            = 0x00000002,
 			/// <summary>
-			/// Shared can be declared alone, yet it still passes the Volatile test below. It does
-			/// not contain the DedicatedStorage bit, so on its own it maps to the shared
-			/// "Options.xml".
+			/// Shared does not contain the DedicatedStorage bit, so on its own it maps to the
+			/// shared "Options.xml".
 			/// </summary>
-			Shared              = 0x00000006
+			Shared              = 0x00000004
 		}
 
 		#endregion

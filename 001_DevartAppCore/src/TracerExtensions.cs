@@ -16,7 +16,7 @@ namespace Devart.AppCore
 		internal static void TraceUnexpectedException(this ITracer tracer, string message, Exception ex)
 		{
 			// Nothing is built unless Error-level tracing is on.
-			if (tracer == null || tracer.TraceLevel < System.Diagnostics.TraceLevel.Error)
+			if (tracer == null || tracer.TraceLevel < TraceLevel.Error)
 				return;
 
 			StringBuilder b = new StringBuilder();

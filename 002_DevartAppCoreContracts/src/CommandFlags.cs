@@ -15,5 +15,6 @@ namespace Devart.AppCore.Contracts
         Invisible = 0x01,
         Disabled = 0x02,
         Checked = 0x04,
+        SeparatorBefore = 0x08,
     }
 }

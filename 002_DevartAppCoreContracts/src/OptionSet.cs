@@ -617,11 +617,11 @@ namespace Devart.AppCore.Contracts {
 				return (TimeSpan)x == (TimeSpan)y;
 			if (option.ValuesType == typeof(Guid))
 				return (Guid)x == (Guid)y;
-			// Uri and CultureInfo use their overloaded == operators, which compare by value.
+			// Uri uses its overloaded == operator and CultureInfo its Equals, which compare by value.
 			if (option.ValuesType == typeof(Uri))
 				return (Uri)x == (Uri)y;
 			if (option.ValuesType == typeof(CultureInfo))
-				return (CultureInfo)x == (CultureInfo)y;
+				return ((CultureInfo)x).Equals(y);
 
 			// Other types fall back to IComparable, then to Equals.
 			IComparable comparable = x as IComparable;

@@ -195,9 +195,8 @@ namespace Devart.AppCore.Contracts
             if (serviceType == typeof(IMenuManager)) return menus;
             if (serviceType == typeof(IToolbarManager)) return toolbars;
             if (serviceType == typeof(IWindowManager)) return windows;
-            // Returns the field directly, not the Documents property, so this path does not
-            // trigger the lazy lookup and can return null where the property would not.
-            if (serviceType == typeof(IDocumentManager)) return documents;
+            // Goes through the property so a request by type also triggers the lazy lookup.
+            if (serviceType == typeof(IDocumentManager)) return Documents;
             // Goes through the property so a request by type also triggers the lazy lookup.
             if (serviceType == typeof(IDocumentEditorManager)) return Editors;
             if (serviceType == typeof(IShell)) return shell;

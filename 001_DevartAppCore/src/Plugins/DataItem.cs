@@ -107,7 +107,7 @@ namespace Devart.AppCore.Plugins
 			{
 				// Only an owner attribute in the plugin schema namespace counts as the owner; the
 				// loop below still stores every attribute, including that one, as a value.
-				result.owner = reader.GetAttribute("owner", "http://schemas.devart.com/appcore/2010/plugins");
+				result.owner = reader.GetAttribute("owner", DataTree.XmlNamespace);
 
 				for (int i = 0; i < reader.AttributeCount; i++)
 				{
@@ -141,7 +141,9 @@ namespace Devart.AppCore.Plugins
 					else if (reader.NodeType == XmlNodeType.Element)
 					{
 						name = reader.LocalName.ToLowerInvariant();
-						level++;
+						// An empty child has no end tag, so it does not go a level down.
+						if (!reader.IsEmptyElement)
+							level++;
 					}
 					else if (reader.NodeType == XmlNodeType.Text)
 					{

@@ -40,7 +40,7 @@ namespace Devart.AppCore.Plugins {
 			// the trace level first.
 			_tracer = serviceProvider.GetService<ITracer>();
 
-			if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+			if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 				_tracer.Write("Plugin manager created.");
 		}
 
@@ -62,7 +62,7 @@ namespace Devart.AppCore.Plugins {
 		/// <param name="tree">A plugin manager tree node.</param>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void Initialize(IDataTree tree) {
-			if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+			if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 				_tracer.Write("Initialization of plugin manager started.");
 
 			if (tree == null)
@@ -99,7 +99,7 @@ namespace Devart.AppCore.Plugins {
 					// earlier one here, whereas RegisterPlugin throws on a duplicate.
 					_handles[info.PluginId.ToLowerInvariant()] = handle;
 
-					if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+					if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 						_tracer.Write("The plugin '{0}' was successfully registered.", info.PluginId);
 				}
 			}
@@ -109,7 +109,7 @@ namespace Devart.AppCore.Plugins {
 			// Runs whether or not any plugin was registered.
 			this.InitializeInternal();
 
-			if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+			if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 				_tracer.Write("Initialization of plugin manager finished.");
 		}
 
@@ -119,7 +119,7 @@ namespace Devart.AppCore.Plugins {
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void AutoLoadPlugins() {
-			if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+			if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 				_tracer.Write("Auto loading plugins...");
 
 			foreach (KeyValuePair<string, PluginHandle> pair in _handles) {
@@ -156,7 +156,7 @@ namespace Devart.AppCore.Plugins {
 				// ignored during the loop below.
 				_isDisposed = true;
 
-				if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+				if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 					_tracer.Write("Plugin Manager termination started.");
 
 				this.TerminateInternal();
@@ -170,7 +170,7 @@ namespace Devart.AppCore.Plugins {
 					this.UnloadPlugin(handle.Info.PluginId);
 				}
 
-				if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+				if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 					_tracer.Write("Plugin Manager termination finished.");
 
 				// Cleared only after every plugin has been unloaded, so the unload calls above can
@@ -256,13 +256,13 @@ namespace Devart.AppCore.Plugins {
 
 			try {
 				if (!string.IsNullOrEmpty(handle.Info.CodeBase)) {
-					if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+					if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 						_tracer.Write("Loading assembly for plugin '{0}' from file '{1}'...", handle.Info.PluginId, handle.Info.CodeBase);
 
 					handle.Assembly = Assembly.LoadFrom(handle.Info.CodeBase);
 				}
 				else {
-					if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+					if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 						_tracer.Write("Loading assembly '{1}' for plugin '{0}'...", handle.Info.PluginId, handle.Info.AssemblyName);
 
 					handle.Assembly = Assembly.Load(handle.Info.AssemblyName);
@@ -278,14 +278,14 @@ namespace Devart.AppCore.Plugins {
 						handle.Info.PluginId, ex.Message, ex.GetType().Name);
 
 				if (PluginLoadFailed != null)
-					PluginLoadFailed(handle.Info.PluginId, PluginLoadFailReason.AssemblyLoadError, ex);
+					PluginLoadFailed(handle.Info.PluginId, PluginLoadFailReason.AssemblyLoadFail, ex);
 
 				// The rethrow keeps the original stack. PluginLoadFailed has already been raised
-				// with AssemblyLoadError.
+				// with AssemblyLoadFail.
 				throw;
 			}
 
-			if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+			if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 				_tracer.Write("The assembly for plugin '{0}' successfully loaded.", handle.Info.PluginId);
 		}
 
@@ -307,7 +307,7 @@ namespace Devart.AppCore.Plugins {
 				throw new InvalidOperationException(string.Format(
 					"An instance of the plugin '{0}' cannot be created until it's assembly is not loaded.", handle.Info.PluginId));
 
-			if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+			if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 				_tracer.Write("Searching for type '{0}' in assembly '{1}' to create plugin '{2}'...",
 					handle.Info.ClassName, handle.Assembly.FullName, handle.Info.PluginId);
 
@@ -329,14 +329,14 @@ namespace Devart.AppCore.Plugins {
 				throw exception;
 			}
 
-			if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+			if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 				_tracer.Write("Creating an object instance of type '{0}'...", type.FullName);
 
 			object instance;
 
 			try {
 				// Needs a public parameterless constructor. Exceptions thrown by the constructor
-				// surface here and are reported as InstanceCreationError.
+				// surface here and are reported as NotActivated.
 				instance = Activator.CreateInstance(type);
 			}
 			catch (Exception ex) {
@@ -345,14 +345,14 @@ namespace Devart.AppCore.Plugins {
 						handle.Info.PluginId, type.FullName, ex.Message, ex.GetType().Name);
 
 				if (PluginLoadFailed != null)
-					PluginLoadFailed(handle.Info.PluginId, PluginLoadFailReason.InstanceCreationError, ex);
+					PluginLoadFailed(handle.Info.PluginId, PluginLoadFailReason.NotActivated, ex);
 
 				throw;
 			}
 
 			try {
 				// The explicit cast throws InvalidCastException for a type that does not implement
-				// IPlugin, and that is reported as InterfaceNotImplemented.
+				// IPlugin, and that is reported as NoInterface.
 				handle.Plugin = (IPlugin)instance;
 			}
 			catch (InvalidCastException ex) {
@@ -361,12 +361,12 @@ namespace Devart.AppCore.Plugins {
 						handle.Info.PluginId, type.FullName);
 
 				if (PluginLoadFailed != null)
-					PluginLoadFailed(handle.Info.PluginId, PluginLoadFailReason.InterfaceNotImplemented, ex);
+					PluginLoadFailed(handle.Info.PluginId, PluginLoadFailReason.NoInterface, ex);
 
 				throw;
 			}
 
-			if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+			if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 				_tracer.Write("The '{0}' plugin instance was successfully created.", handle.Info.PluginId);
 		}
 
@@ -378,7 +378,7 @@ namespace Devart.AppCore.Plugins {
 		private void SetPluginSite(PluginHandle handle) {
 			try {
 				// Hands the plugin the application's service provider. Any exception it throws is
-				// reported as SiteError and rethrown, so LoadPlugin does not complete.
+				// reported as SetSiteFailed and rethrown, so LoadPlugin does not complete.
 				handle.Plugin.SetSite(_serviceProvider);
 			}
 			catch (Exception ex) {
@@ -387,8 +387,10 @@ namespace Devart.AppCore.Plugins {
 						handle.Info.PluginId, handle.Plugin.GetType().FullName, ex.Message, ex.GetType().Name);
 
 				if (PluginLoadFailed != null)
-					PluginLoadFailed(handle.Info.PluginId, PluginLoadFailReason.SiteError, ex);
+					PluginLoadFailed(handle.Info.PluginId, PluginLoadFailReason.SetSiteFailed, ex);
 
+				// The instance is dropped, so the plugin does not count as loaded.
+				handle.Plugin = null;
 				throw;
 			}
 		}
@@ -522,7 +524,7 @@ namespace Devart.AppCore.Plugins {
 				// Get a registered plugin.
 				PluginHandle handle;
 
-				// An unregistered ID raises PluginLoadFailed with RegistrationError before the
+				// An unregistered ID raises PluginLoadFailed with InvalidID before the
 				// ArgumentException is thrown.
 				if (!_handles.TryGetValue(pluginID.ToLowerInvariant(), out handle)) {
 					if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Error)
@@ -533,12 +535,12 @@ namespace Devart.AppCore.Plugins {
 						"pluginID");
 
 					if (PluginLoadFailed != null) {
-						if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+						if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 							_tracer.Write("Start raise 'PluginLoadFailed' event for plugin '{0}'.", pluginID);
 
-						PluginLoadFailed(pluginID, PluginLoadFailReason.RegistrationError, exception);
+						PluginLoadFailed(pluginID, PluginLoadFailReason.InvalidID, exception);
 
-						if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+						if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 							_tracer.Write("Finish raise 'PluginLoadFailed' event for plugin '{0}'.", pluginID);
 					}
 
@@ -554,12 +556,12 @@ namespace Devart.AppCore.Plugins {
 						string.Format("The plugin '{0}' is disabled for loading.", pluginID));
 
 					if (PluginLoadFailed != null) {
-						if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+						if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 							_tracer.Write("Start raise 'PluginLoadFailed' event for plugin '{0}'.", pluginID);
 
-						PluginLoadFailed(pluginID, PluginLoadFailReason.PluginDisabled, exception);
+						PluginLoadFailed(pluginID, PluginLoadFailReason.Disabled, exception);
 
-						if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+						if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 							_tracer.Write("Finish raise 'PluginLoadFailed' event for plugin '{0}'.", pluginID);
 					}
 
@@ -579,12 +581,12 @@ namespace Devart.AppCore.Plugins {
 							string.Format("The plugin '{0}' cannot be loaded, because Plugin Manager is already disposed.", pluginID));
 
 						if (PluginLoadFailed != null) {
-							if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+							if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 								_tracer.Write("Start raise 'PluginLoadFailed' event for plugin '{0}'.", pluginID);
 
-							PluginLoadFailed(pluginID, PluginLoadFailReason.Unknown, exception);
+							PluginLoadFailed(pluginID, PluginLoadFailReason.Other, exception);
 
-							if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+							if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 								_tracer.Write("Finish raise 'PluginLoadFailed' event for plugin '{0}'.", pluginID);
 						}
 
@@ -595,7 +597,7 @@ namespace Devart.AppCore.Plugins {
 					if (PluginLoading != null) {
 						bool cancel = false;
 
-						if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+						if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 							_tracer.Write("Start raise 'PluginLoading' event for plugin '{0}'.", pluginID);
 
 						// Handlers can veto a first load by setting cancel. The caller then gets
@@ -603,7 +605,7 @@ namespace Devart.AppCore.Plugins {
 						// Canceled.
 						PluginLoading(pluginID, ref cancel);
 
-						if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+						if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 							_tracer.Write("Finish raise 'PluginLoading' event for plugin '{0}'.", pluginID);
 
 						if (cancel) {
@@ -614,12 +616,12 @@ namespace Devart.AppCore.Plugins {
 								string.Format("The plugin '{0}' was canceled to be loaded.", pluginID));
 
 							if (PluginLoadFailed != null) {
-								if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+								if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 									_tracer.Write("Start raise 'PluginLoadFailed' event for plugin '{0}'.", pluginID);
 
 								PluginLoadFailed(pluginID, PluginLoadFailReason.Canceled, exception);
 
-								if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+								if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 									_tracer.Write("Finish raise 'PluginLoadFailed' event for plugin '{0}'.", pluginID);
 							}
 
@@ -641,12 +643,12 @@ namespace Devart.AppCore.Plugins {
 						_tracer.Information("The plugin '{0}' was successfully loaded.", pluginID);
 
 					if (PluginLoaded != null) {
-						if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+						if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 							_tracer.Write("Start raise 'PluginLoaded' event for plugin '{0}'.", pluginID);
 
 						PluginLoaded(pluginID, handle.Plugin);
 
-						if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+						if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 							_tracer.Write("Finish raise 'PluginLoaded' event for plugin '{0}'.", pluginID);
 					}
 				}
@@ -693,12 +695,12 @@ namespace Devart.AppCore.Plugins {
 				bool cancel = false;
 
 				if (PluginUnloading != null) {
-					if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+					if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 						_tracer.Write("Start raise 'PluginUnloading' event for plugin '{0}'.", pluginID);
 
 					PluginUnloading(pluginID, handle.Plugin, ref cancel);
 
-					if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+					if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 						_tracer.Write("Finish raise 'PluginUnloading' event for plugin '{0}'.", pluginID);
 				}
 
@@ -716,7 +718,7 @@ namespace Devart.AppCore.Plugins {
 				IDisposable disposable = handle.Plugin as IDisposable;
 
 				if (disposable != null) {
-					if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+					if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 						_tracer.Write("Dispose '{0}' plugin's object.", pluginID);
 
 					// A plugin that throws from Dispose is still removed and marked unloaded. The
@@ -731,12 +733,12 @@ namespace Devart.AppCore.Plugins {
 								pluginID, disposable.GetType().FullName, ex.Message, ex.GetType().Name);
 
 						if (PluginUnloadError != null) {
-							if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+							if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 								_tracer.Write("Start raise 'PluginUnloadError' event for plugin '{0}'.", pluginID);
 
 							PluginUnloadError(pluginID, ex);
 
-							if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+							if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 								_tracer.Write("Finish raise 'PluginUnloadError' event for plugin '{0}'.", pluginID);
 						}
 					}
@@ -756,12 +758,12 @@ namespace Devart.AppCore.Plugins {
 					_tracer.Information("The plugin '{0}' was unloaded.", pluginID);
 
 				if (PluginUnloaded != null) {
-					if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+					if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 						_tracer.Write("Start raise 'PluginUnloaded' event for plugin '{0}'.", pluginID);
 
 					PluginUnloaded(pluginID);
 
-					if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+					if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 						_tracer.Write("Finish raise 'PluginUnloaded' event for plugin '{0}'.", pluginID);
 				}
 			}
@@ -805,7 +807,7 @@ namespace Devart.AppCore.Plugins {
 			// Add the plugin to the instance list.
 			_instances.Add(handle);
 
-			if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Debug)
+			if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
 				_tracer.Write("The plugin '{0}' of type '{1}' successfully added at runtime.",
 					pluginID, plugin.GetType().FullName);
 

@@ -65,7 +65,7 @@ namespace Devart.AppCore.Plugins
 
       // Each trace is guarded by the level check, so the message is only formatted when that level
       // is enabled.
-      if ((tracer != null) && (tracer.TraceLevel >= TracingLevel.Verbose))
+      if ((tracer != null) && (tracer.TraceLevel >= TraceLevel.Verbose))
         tracer.Write("Service manager created.");
     }
 
@@ -156,7 +156,7 @@ namespace Devart.AppCore.Plugins
         {
           // Unregistered ids are traced and then thrown as ArgumentException, so GetService never
           // returns null.
-          if (tracer != null && tracer.TraceLevel >= TracingLevel.Warning)
+          if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
             tracer.Warning("The required service '{0}' is not registered.", serviceId);
           throw new System.ArgumentException(string.Format("The required service '{0}' is not registered.", serviceId));
         }
@@ -170,7 +170,7 @@ namespace Devart.AppCore.Plugins
           service = (T)createDelegate(serviceId);
         else if (!(pluginManager.LoadPlugin(pluginId = (string)handler) is IServiceProvider provider))
         {
-          if (tracer != null && tracer.TraceLevel >= TracingLevel.Warning)
+          if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
             tracer.Warning("The '{0}' plugin's object does not implement IServiceProvider interface.", pluginId);
           throw new InvalidOperationException(string.Format("The '{0}' plugin's object does not implement IServiceProvider interface.", pluginId));
         }
@@ -179,7 +179,7 @@ namespace Devart.AppCore.Plugins
           service = provider.GetService(serviceType);
           if (service == null)
           {
-            if (tracer != null && tracer.TraceLevel >= TracingLevel.Warning)
+            if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
               tracer.Warning("Unkwonow service type '{0}'.", serviceType.FullName);
             throw new System.ArgumentException(string.Format("Unkwonow service type '{0}'.", serviceType.FullName));
           }
@@ -237,13 +237,13 @@ namespace Devart.AppCore.Plugins
       if (string.IsNullOrEmpty(pluginID))
         throw new ArgumentNullException("pluginID");
 
-      if (this.tracer != null && this.tracer.TraceLevel >= TracingLevel.Verbose)
+      if (this.tracer != null && this.tracer.TraceLevel >= TraceLevel.Verbose)
         this.tracer.Write("Request the service '{0}' from the plugin '{1}'.", typeof(T).FullName, pluginID);
 
       // This check matters after Finalise, which sets pluginManager to null.
       if (this.pluginManager == null)
       {
-        if (this.tracer != null && this.tracer.TraceLevel >= TracingLevel.Error)
+        if (this.tracer != null && this.tracer.TraceLevel >= TraceLevel.Error)
           this.tracer.Error("Failed to get service '{0}' from the plugin '{1}', because the plugin manager is not available.", typeof(T).FullName, pluginID);
         throw new InvalidOperationException("The plugin manager is not available.");
       }
@@ -257,13 +257,13 @@ namespace Devart.AppCore.Plugins
 
       if (!(plugin is IServiceProvider provider))
       {
-        if (this.tracer != null && this.tracer.TraceLevel >= TracingLevel.Error)
+        if (this.tracer != null && this.tracer.TraceLevel >= TraceLevel.Error)
           this.tracer.Error("The '{0}' plugin's object does not implement IServiceProvider interface.", pluginID);
         throw new NotImplementedException(string.Format("The '{0}' plugin's object does not implement IServiceProvider interface.", pluginID));
       }
 
       object service = provider.GetService(typeof(T));
-      if (service == null && this.tracer != null && this.tracer.TraceLevel >= TracingLevel.Warning)
+      if (service == null && this.tracer != null && this.tracer.TraceLevel >= TraceLevel.Warning)
         this.tracer.Warning("The plugin '{0}' returned an empty instance of a service '{1}'.", pluginID, typeof(T).FullName);
 
       // A null service passes through this cast as null. A non-null object that is not a T throws
@@ -288,26 +288,26 @@ namespace Devart.AppCore.Plugins
         if (string.IsNullOrEmpty(pluginID))
           return false;
 
-        if (this.tracer != null && this.tracer.TraceLevel >= TracingLevel.Verbose)
+        if (this.tracer != null && this.tracer.TraceLevel >= TraceLevel.Verbose)
           this.tracer.Write("Safely request the service '{0}' from the plugin '{1}'.", typeof(T).FullName, pluginID);
 
         if (this.pluginManager == null)
         {
-          if (this.tracer != null && this.tracer.TraceLevel >= TracingLevel.Error)
+          if (this.tracer != null && this.tracer.TraceLevel >= TraceLevel.Error)
             this.tracer.Error("Failed to get service '{0}' from the plugin '{1}', because the plugin manager is not available.", typeof(T).FullName, pluginID);
           return false;
         }
 
         if (!this.pluginManager.IsPluginRegistered(pluginID))
         {
-          if (this.tracer != null && this.tracer.TraceLevel >= TracingLevel.Error)
+          if (this.tracer != null && this.tracer.TraceLevel >= TraceLevel.Error)
             this.tracer.Error("Failed to get service '{0}' from the plugin '{1}', because the plugin is not registered.", typeof(T).FullName, pluginID);
           return false;
         }
 
         if (!this.pluginManager.IsPluginEnabled(pluginID))
         {
-          if (this.tracer != null && this.tracer.TraceLevel >= TracingLevel.Error)
+          if (this.tracer != null && this.tracer.TraceLevel >= TraceLevel.Error)
             this.tracer.Error("Failed to get service '{0}' from the plugin '{1}', because the plugin is disabled.", typeof(T).FullName, pluginID);
           return false;
         }
@@ -316,7 +316,7 @@ namespace Devart.AppCore.Plugins
         // With forceLoadPlugin set, LoadPlugin is always attempted.
         if (!this.pluginManager.IsPluginLoaded(pluginID) && !forceLoadPlugin)
         {
-          if (this.tracer != null && this.tracer.TraceLevel >= TracingLevel.Information)
+          if (this.tracer != null && this.tracer.TraceLevel >= TraceLevel.Information)
             this.tracer.Information("The requested service '{0}' will not be returned, because the plugin '{1}' is not loaded and the caller didn't force its loading.", typeof(T).FullName, pluginID);
           return false;
         }
@@ -339,7 +339,7 @@ namespace Devart.AppCore.Plugins
 
         if (!(plugin is IServiceProvider provider))
         {
-          if (this.tracer != null && this.tracer.TraceLevel >= TracingLevel.Error)
+          if (this.tracer != null && this.tracer.TraceLevel >= TraceLevel.Error)
             this.tracer.Error("The '{0}' plugin's object does not implement IServiceProvider interface.", pluginID);
           return false;
         }
@@ -347,7 +347,7 @@ namespace Devart.AppCore.Plugins
         object obj = provider.GetService(typeof(T));
         if (obj == null)
         {
-          if (this.tracer != null && this.tracer.TraceLevel >= TracingLevel.Warning)
+          if (this.tracer != null && this.tracer.TraceLevel >= TraceLevel.Warning)
             this.tracer.Warning("The plugin '{0}' returned an empty instance of a service '{1}'.", pluginID, typeof(T).FullName);
         }
         else
@@ -355,14 +355,14 @@ namespace Devart.AppCore.Plugins
           // The soft cast turns a provider result of the wrong type into false instead of
           // throwing.
           service = obj as T;
-          if (service == null && this.tracer != null && this.tracer.TraceLevel >= TracingLevel.Error)
+          if (service == null && this.tracer != null && this.tracer.TraceLevel >= TraceLevel.Error)
             this.tracer.Error("The requested service '{0}' from the plugin '{1}' does not implement its interface. (service object type = {2})", typeof(T).FullName, pluginID, obj.GetType().FullName);
         }
         return service != null;
       }
       catch (Exception ex)
       {
-        if (this.tracer != null && this.tracer.TraceLevel >= TracingLevel.Error)
+        if (this.tracer != null && this.tracer.TraceLevel >= TraceLevel.Error)
           this.tracer.Error("An unexpected exception occurred in TryGetPluginService when trying to get service '{0}' from the plugin '{1}': {2} ({3})", typeof(T).FullName, pluginID, ex.Message, ex.GetType().FullName);
         // Only failures outside the guarded load step reach this handler. They are traced and
         // rethrown unchanged.
@@ -390,14 +390,14 @@ namespace Devart.AppCore.Plugins
       if (tree == null)
         throw new ArgumentNullException("tree");
 
-      if ((tracer != null) && (tracer.TraceLevel >= TracingLevel.Verbose))
+      if ((tracer != null) && (tracer.TraceLevel >= TraceLevel.Verbose))
         tracer.Write("Service manager initialization started.");
 
       // A missing /Services node and an empty one are treated alike. Both give a warning, not an
       // error, and leave the registry unchanged.
       if (!tree.TryGetNode(null, "/Services", out IDataNode node) || node.Items.Count == 0)
       {
-        if ((tracer != null) && (tracer.TraceLevel >= TracingLevel.Warning))
+        if ((tracer != null) && (tracer.TraceLevel >= TraceLevel.Warning))
           tracer.Warning("Registration of services is absent.");
       }
       else
@@ -407,17 +407,17 @@ namespace Devart.AppCore.Plugins
           // The type match ignores case, so "Service" and "SERVICE" items are registered too.
           if (!string.Equals(item.Type, "service", StringComparison.OrdinalIgnoreCase))
           {
-            if (tracer != null && tracer.TraceLevel >= TracingLevel.Warning)
+            if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
               tracer.Warning("Unknow data item '{0}'.", item.Type);
           }
           else if (!item.TryGetValue("id", out string id))
           {
-            if (tracer != null && tracer.TraceLevel >= TracingLevel.Warning)
+            if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
               tracer.Warning("Invalid service data item. 'ID' attribute is not found. Owner: '{0}'.", item.Owner);
           }
           else if (serviceHandlers.TryGetValue(id, out object existing))
           {
-            if (tracer != null && tracer.TraceLevel >= TracingLevel.Warning)
+            if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
               tracer.Warning("The service '{0}' is already registered by '{1}'. Owner: '{2}'.", id, existing, item.Owner);
           }
           else
@@ -425,13 +425,13 @@ namespace Devart.AppCore.Plugins
             // The item's owner is stored as the handler, so GetService will load that owner as a
             // plugin and ask it for the service.
             serviceHandlers.Add(id, item.Owner);
-            if (tracer != null && tracer.TraceLevel >= TracingLevel.Verbose)
+            if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
               tracer.Write("The service '{0}' was successfully registered.", id);
           }
         }
       }
 
-      if ((tracer != null) && (tracer.TraceLevel >= TracingLevel.Verbose))
+      if ((tracer != null) && (tracer.TraceLevel >= TraceLevel.Verbose))
         tracer.Write("Service manager initialization finished.");
     }
 
@@ -471,7 +471,7 @@ namespace Devart.AppCore.Plugins
             }
             catch (Exception exc)
             {
-              if (tracer != null && tracer.TraceLevel >= TracingLevel.Error)
+              if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
                 tracer.Error("The service '{0}' failed to dispose. '{1}'", disposable.GetType().FullName, exc.Message);
             }
           }
@@ -503,7 +503,7 @@ namespace Devart.AppCore.Plugins
       if (isDisposed)
       {
         string message = "Service Manager is disposed.";
-        if (tracer != null && tracer.TraceLevel >= TracingLevel.Error)
+        if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
           tracer.Error(message);
         throw new ObjectDisposedException("ServiceManager", message);
       }
@@ -526,7 +526,7 @@ namespace Devart.AppCore.Plugins
       object[] custom = serviceType.GetCustomAttributes(typeof(ServiceIdAttribute), false);
       if (custom.Length == 0)
       {
-        if (tracer != null && tracer.TraceLevel >= TracingLevel.Warning)
+        if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
           tracer.Warning("The interface '{0}' has no ServiceId attribute defined.", serviceType.FullName);
         // An empty string signals "no id". Callers treat null or empty as unregistered, or throw
         // ArgumentException.

@@ -33,15 +33,15 @@ namespace Devart.AppCore.Services
 		public ActionForError GetAction(Exception error, object catcher)
 		{
 			if (error is OperationCanceledException)
-				return ActionForError.DoNothing;
+				return ActionForError.Ignore;
 
 			if (error is System.Threading.ThreadAbortException)
-				return ActionForError.DoNothing;
+				return ActionForError.Ignore;
 
 			if (error is WarningException)
-				return ActionForError.ShowWarning;
+				return ActionForError.ShowMessage;
 
-			return ActionForError.Default;
+			return ActionForError.Unknown;
 		}
 
 		/// <summary>
@@ -79,7 +79,7 @@ namespace Devart.AppCore.Services
 		/// </summary>
 		public string BuildReportPart(ErrorReportPart part, Exception error, object catcher, IProductInfo productInfo)
 		{
-			if (part == ErrorReportPart.Application)
+			if (part == ErrorReportPart.Title)
 			{
 				StringBuilder sb = new StringBuilder();
 				sb.Append("Vendor: ");
@@ -149,7 +149,7 @@ namespace Devart.AppCore.Services
 			{
 				case ProductLevel.Alpha:
 					return "Alpha";
-				case ProductLevel.CommunityPreview:
+				case ProductLevel.CTP:
 					return "Community Preview";
 				case ProductLevel.Beta:
 					return "Beta";
@@ -170,7 +170,7 @@ namespace Devart.AppCore.Services
 
 		/// <summary>
 		/// Section order here is the order in the report: header, exception chain, assemblies,
-		/// system, process facts. sender must not be null because the header reads its assembly.
+		/// system, process facts. With a null sender the header names the entry assembly.
 		/// </summary>
 		public static void AddErrorReportText(StringBuilder text, object sender, Exception exception)
 		{
@@ -224,11 +224,12 @@ namespace Devart.AppCore.Services
 		}
 		private static void AddHeader(StringBuilder text, object sender)
 		{
-			Assembly assembly = sender.GetType().Assembly;
+			Assembly assembly = sender != null ? sender.GetType().Assembly : Assembly.GetEntryAssembly();
 			text.Append("Assembly: ");
 			text.Append(assembly.FullName);
 			text.Append(Environment.NewLine);
 			text.Append(assembly.Location);
+			text.Append(Environment.NewLine);
 			text.Append("Global cache: ");
 			text.Append(assembly.GlobalAssemblyCache);
 			text.Append(Environment.NewLine);
@@ -295,8 +296,8 @@ namespace Devart.AppCore.Services
 				AssemblyName name = assembly.GetName();
 
 				// CodeBase is reported with the file URI prefix stripped, leaving a plain local
-				// path.
-				text.AppendFormat("{0} {1} {2} {3}", name.FullName, name.Version, name.CodeBase.Replace("file:///", string.Empty), Environment.NewLine);
+				// path; a dynamic assembly has none.
+				text.AppendFormat("{0} {1} {2} {3}", name.FullName, name.Version, (name.CodeBase ?? string.Empty).Replace("file:///", string.Empty), Environment.NewLine);
 			}
 		}
 		private static void AddSystemInfo(StringBuilder text)

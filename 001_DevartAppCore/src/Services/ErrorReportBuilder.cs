@@ -105,7 +105,7 @@ namespace Devart.AppCore.Services
 			string caption = null;
 			switch (part)
 			{
-				case ErrorReportPart.Application:
+				case ErrorReportPart.Title:
 					caption = "Application Information";
 					break;
 
@@ -123,7 +123,7 @@ namespace Devart.AppCore.Services
 					caption = "Operation System and Hardware";
 					break;
 
-				case ErrorReportPart.Miscellaneous:
+				case ErrorReportPart.Misc:
 					caption = "Miscellaneous";
 					break;
 			}

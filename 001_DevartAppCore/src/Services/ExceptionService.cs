@@ -179,7 +179,7 @@ namespace Devart.AppCore.Services
 			// provider takes precedence. A provider that throws counts as having given no answer.
 			for (int k = extendedProviders.Count - 1; k >= 0; k--)
 			{
-				ActionForError action = ActionForError.None;
+				ActionForError action = ActionForError.Unknown;
 				IErrorInfoProvider provider = extendedProviders[k];
 				try
 				{
@@ -188,10 +188,10 @@ namespace Devart.AppCore.Services
 				catch
 				{
 				}
-				// Any value outside these four, including None, passes the decision on to the next
+				// Any value outside these four, including Unknown, passes the decision on to the next
 				// provider.
-				if (action == ActionForError.Ignore || action == ActionForError.Trace || 
-					action == ActionForError.Display || action == ActionForError.Report)
+				if (action == ActionForError.Ignore || action == ActionForError.IgnoreAndTrace || 
+					action == ActionForError.ShowMessage || action == ActionForError.SendReport)
 				{
 					targetProvider = provider;
 					return action;
@@ -200,7 +200,7 @@ namespace Devart.AppCore.Services
 
 			// When no provider claims the error, it gets reported by default.
 			targetProvider = null;
-			return ActionForError.Report;
+			return ActionForError.SendReport;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -332,16 +332,16 @@ namespace Devart.AppCore.Services
 		private bool HandleException(ActionForError action, Exception ex, object catcher,
 			IErrorInfoProvider terminalProvider, IList<IErrorInfoProvider> providers)
 		{
-			if (action == ActionForError.None)
+			if (action == ActionForError.Unknown)
 				return false;
 			if (action == ActionForError.Ignore)
 				return true;
-			if (action == ActionForError.Trace)
+			if (action == ActionForError.IgnoreAndTrace)
 			{
 				TraceException(null, ex, catcher, providers);
 				return true;
 			}
-			if (action == ActionForError.Display)
+			if (action == ActionForError.ShowMessage)
 			{
 				IErrorInfoProvider targetProvider = terminalProvider;
 				string message = ExceptionService.ChooseMessage(ex, catcher, providers, ref targetProvider);
@@ -368,15 +368,16 @@ namespace Devart.AppCore.Services
 					try
 					{
 						m_ExceptionHandler.ShowMessage(message, ex, catcher);
+						hasConfirmed = true;
 					}
 					catch
 					{
 						return false;
 					}
 				}
-				return true;
+				return hasConfirmed;
 			}
-			if (action == ActionForError.Report)
+			if (action == ActionForError.SendReport)
 			{
 				// A report is always traced first, so the error is logged even if no product info
 				// is found or sending fails.
@@ -406,13 +407,14 @@ namespace Devart.AppCore.Services
 					try
 					{
 						m_ExceptionHandler.SendReport(report, ex, catcher, productInfo, providers);
+						hasConfirmed = true;
 					}
 					catch
 					{
 						return false;
 					}
 				}
-				return true;
+				return hasConfirmed;
 			}
 			// Reached only for enum values that none of the branches above handle.
 			throw new ArgumentException(string.Format("The value '{0}' is not a valid action for an unexpected error.", action), "action");
@@ -432,7 +434,7 @@ namespace Devart.AppCore.Services
 				// report builder can read this value from the exception data.
 				ex.Data["IsTerminating"] = e.IsTerminating;
 				// Unhandled domain errors bypass ChooseAction and are always reported.
-				HandleException(ActionForError.Report, ex, this, null, InfoProviders);
+				HandleException(ActionForError.SendReport, ex, this, null, InfoProviders);
 			}
 		}
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Globalization;
 using System.Reflection;
 using System.Resources;
@@ -199,10 +198,8 @@ namespace Devart.AppCore.Services {
             // The split happens at the last dot, so set ids may contain dots but names cannot:
             // "App.Main.Title" gives set "App.Main" and name "Title".
             int separatorPosition = resourcePath.LastIndexOf('.');
-            // A path with no dot or ending in a dot fails. A leading dot, as in ".Title", passes
-            // this check with an empty set id, and GetResourceObject then throws
-            // ArgumentNullException for it.
-            if (separatorPosition < 0 || separatorPosition >= resourcePath.Length - 1) {
+            // A path with no dot, a leading dot (an empty set id) or a trailing dot fails.
+            if (separatorPosition <= 0 || separatorPosition >= resourcePath.Length - 1) {
                 return false;
             }
 
