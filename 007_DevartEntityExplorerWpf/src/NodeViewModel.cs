@@ -137,7 +137,7 @@ namespace Devart.EntityExplorer.Wpf
               {
                 // An error the hierarchy does not display is rethrown.
                 if (!this.TreeNode.Hierarchy.ShowNodeRefreshError(this.TreeNode, ex))
-                  throw ex;
+                  throw;
               }
 
               // Clears the refreshing flag. On failure, the reset to the collapsed placeholder
@@ -305,16 +305,18 @@ namespace Devart.EntityExplorer.Wpf
 
       try
       {
-        // Only Completed adds children. Faulted shows the error or rethrows it, Canceled leaves
+        this.entityNode.EndRefresh(task);
+
+        // Only Succeeded adds children. Failed shows the error or rethrows it, Canceled leaves
         // the node empty, and any other state throws. The finally block always clears the
-        // refreshing flag and resets the node unless the state is Completed.
-        if (task.State == TaskState.Completed)
+        // refreshing flag and resets the node unless the state is Succeeded.
+        if (task.State == TaskState.Succeeded)
         {
           this.AddChildren();
           return;
         }
 
-        if (task.State == TaskState.Faulted)
+        if (task.State == TaskState.Failed)
         {
           if (!this.TreeNode.Hierarchy.ShowNodeRefreshError(this.TreeNode, task.Error))
             throw task.Error;
@@ -330,7 +332,7 @@ namespace Devart.EntityExplorer.Wpf
       }
       finally
       {
-        this.OnRefreshFinished(task.State == TaskState.Completed);
+        this.OnRefreshFinished(task.State == TaskState.Succeeded);
       }
     }
 

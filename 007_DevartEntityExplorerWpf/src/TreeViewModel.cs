@@ -75,7 +75,11 @@ namespace Devart.EntityExplorer.Wpf
       NodeViewModel nodeView;
       if (this.hierarchyToNode.TryGetValue(node.Hierarchy, out nodeView))
       {
-        return nodeView;
+        foreach (var iterator in new HierarchicalEnumerable(new[] { nodeView }))
+        {
+          if (iterator.TreeNode == node)
+            return iterator;
+        }
       }
 
       return null;
