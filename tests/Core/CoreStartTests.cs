@@ -15,9 +15,11 @@ namespace BackEnd.Tests.Core
 
 	/// <summary>
 	/// Starts the core as the program does: Core and UICore, CoreLoader.Initialize and Load over
-	/// .plugin manifests in the base folder, CoreUnloader.Unload. All starts sit in this one class
+	/// .plugin manifests in the base folder, CoreUnloader.Unload. All starts sit in this one class,
+	/// in one collection with the explorer manifest test,
 	/// so that xunit runs them one after another while the manifests lie in the base folder.
 	/// </summary>
+	[Collection("Core starts")]
 	public sealed class CoreStartTests : IDisposable
 	{
 		private readonly string settings = "BackEnd.Tests.Core-" + Guid.NewGuid().ToString("N");
