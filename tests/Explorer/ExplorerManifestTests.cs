@@ -15,7 +15,7 @@ namespace BackEnd.Tests.Explorer
     [Fact]
     public void ShippedManifestDeclaresToolWindowOwnedByItsPlugin()
     {
-      var core = new Core();
+      var core = new Devart.AppCore.Contracts.Core();
       var loader = new CoreLoader(core);
       loader.Initialize(new CoreInitParams { UserSettingsFolderName = "BackEnd.Tests.Explorer", SharedSettingsFolderName = "BackEnd.Tests.Explorer" });
       loader.Load(new CoreLoadParams { DoNotUseCache = true });
