@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using System.ServiceModel;
 
 using Devart.AppCore.Contracts;
 using Devart.Foundation;
@@ -11,7 +10,6 @@ namespace Devart.AppCore.Wpf {
     /// <summary>
     /// Implements the command manager.
     /// </summary>
-    [ServiceBehavior(InstanceContextMode=InstanceContextMode.Single, ConcurrencyMode=ConcurrencyMode.Multiple)]
     internal sealed class CommandManager : ICommandManager, ICommandTarget, IFilterCommands {
 
         /// <summary>
@@ -76,7 +74,7 @@ namespace Devart.AppCore.Wpf {
                 throw new ArgumentNullException("dataTree");
             }
 
-            if (tracer != null && tracer.TraceLevel >= TraceLevel.Message) {
+            if (tracer != null && tracer.TraceLevel >= TraceLevel.Information) {
                 tracer.Write("Initializing command manager...");
             }
 
@@ -94,7 +92,7 @@ namespace Devart.AppCore.Wpf {
                     if (item.Type.Equals("Group", StringComparison.OrdinalIgnoreCase)) {
                         string name = null;
                         string text = null;
-                        string[] valueNames = item.ValueNames;
+                        ICollection<string> valueNames = item.ValueNames;
                         foreach (string valueName in valueNames) {
                             string value = item.GetValue(valueName);                            
                             if (valueName.Equals("name", StringComparison.OrdinalIgnoreCase)) {
@@ -165,7 +163,7 @@ namespace Devart.AppCore.Wpf {
                             // unchanged and only logs a warning.
                             CommandFlags flags = 0;
 
-                            string[] valueNames = item.ValueNames;
+                            ICollection<string> valueNames = item.ValueNames;
                             foreach (string valueName in valueNames) {
                                 s = item.GetValue(valueName);
                                 if (valueName.Equals("name", StringComparison.OrdinalIgnoreCase)) {
@@ -229,7 +227,7 @@ namespace Devart.AppCore.Wpf {
                                 commandsGroupRegisteredCommandCount++;
                             }
                         }
-                        if (tracer != null && tracer.TraceLevel >= TraceLevel.Message) {
+                        if (tracer != null && tracer.TraceLevel >= TraceLevel.Information) {
                             tracer.Write("{0} of {1} commands were registered in the group '{2}'.", commandsGroupRegisteredCommandCount, commandsGroupTotalCommandCount, groupName);
                         }
                     } else {
@@ -288,7 +286,7 @@ namespace Devart.AppCore.Wpf {
             CommandGroup group = new CommandGroup(pluginId, groupName, string.IsNullOrEmpty(groupText) ? groupName : groupText, sr);
             commandGroups.Add(group.Name, group);
             
-            if (tracer != null && tracer.TraceLevel >= TraceLevel.Message) {
+            if (tracer != null && tracer.TraceLevel >= TraceLevel.Information) {
                 tracer.Write("The command group '{0}' successfully registered.", groupName);
             }
             return true;            

@@ -5,7 +5,6 @@ using System.Net.Mail;
 using System.Net.Mime;
 using System.Collections.Generic;
 using Devart.AppCore.Contracts;
-using Devart.AppCore.Wpf.Properties;
 
 namespace Devart.AppCore.Wpf
 {

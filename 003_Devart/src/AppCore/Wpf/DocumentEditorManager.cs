@@ -3,9 +3,7 @@
 using System;
 using System.Collections.Generic;
 using Devart.AppCore;
-using Devart.AppCore.Design;
 using Devart.AppCore.Services;
-using Devart.AppCore.Utils;
 using Devart.AppCore.Contracts;
 using Devart.Foundation;
 
@@ -84,7 +82,7 @@ namespace Devart.AppCore.Wpf
 				throw new ArgumentNullException("dataTree");
 
 			// Trace
-			if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+			if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 				tracer.Write("Initialize the editor manager.");
 
 			// Get the "Editors" node.
@@ -109,7 +107,7 @@ namespace Devart.AppCore.Wpf
 						if (!string.Equals(item.Type, "Editor", StringComparison.OrdinalIgnoreCase))
 						{
 							// Trace
-							if (tracer != null && tracer.TraceLevel >= TraceLevel.Medium)
+							if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
 								tracer.Warning("Unknown data item with type '{0}' (Owner:{1}).", item.Type, item.Owner);
 							// Next...
 							continue;
@@ -131,7 +129,7 @@ namespace Devart.AppCore.Wpf
 							else 
 							{
 								// Trace
-								if (tracer != null && tracer.TraceLevel >= TraceLevel.Medium)
+								if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
 									tracer.Warning("A data item '{0}' has unknown value name '{1}' (Owner:{2}).",
 										item.Type, valueName, item.Owner);
 							}
@@ -140,7 +138,7 @@ namespace Devart.AppCore.Wpf
 						if (string.IsNullOrEmpty(id))
 						{
 							// Trace
-							if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+							if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 								tracer.Error("A data item '{0}' must have 'ID' value (Owner:{1}).", item.Type, item.Owner);
 							// Next...
 							continue;
@@ -149,7 +147,7 @@ namespace Devart.AppCore.Wpf
 						if (string.IsNullOrEmpty(extension))
 						{
 							// Trace
-							if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+							if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 								tracer.Error("A data item '{0}' must have 'Extension' value (Owner:{1}).", item.Type, item.Owner);
 							// Next...
 							continue;
@@ -159,7 +157,7 @@ namespace Devart.AppCore.Wpf
 						if (editorsInfo.ContainsKey(id))
 						{
 							// Trace
-							if (tracer != null && tracer.TraceLevel >= TraceLevel.Low)
+							if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 								tracer.Error("The editor with ID '{0}' is already registered.", id);
 							// Next...
 							continue;
@@ -205,7 +203,7 @@ namespace Devart.AppCore.Wpf
                         else
                         {
                             // Trace
-                            if (tracer != null && tracer.TraceLevel >= TraceLevel.Medium)
+                            if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
                                 tracer.Warning("The document manager has unknown implementation. A document type and factory will not be registered for editor '{0}'.",
                                     id);
                         }
@@ -236,7 +234,7 @@ namespace Devart.AppCore.Wpf
 				else 
 				{
 					// Trace
-					if (tracer != null && tracer.TraceLevel >= TraceLevel.Medium)
+					if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
 						tracer.Warning("The document manager has unknown implementation. All factories will not be registered.");
 				}
 
@@ -245,12 +243,12 @@ namespace Devart.AppCore.Wpf
 			else 
 			{
 				// Trace
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 					tracer.Write("The 'Editors' node does not exist in the data tree.");
 			}
 
 			// Trace
-			if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+			if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 				tracer.Write("The editor manager initialized.");
 		}
 

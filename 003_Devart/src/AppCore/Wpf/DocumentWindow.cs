@@ -32,9 +32,6 @@ namespace Devart.AppCore.Wpf
       // A virtual call made from the constructor: derived fields are not yet set when
       // CreateDockContent runs, so overrides must not depend on them.
       dockContent = CreateDockContent();
-      // This overrides ToolWindowDockContent's own true value, so tool windows are closed rather
-      // than hidden as well.
-      dockContent.HideOnPerformClose = false;
       dockContent.Tag = this;
     }
 

@@ -83,7 +83,7 @@ namespace Devart.AppCore.Wpf
 
       // Unknown content types still show the window; the warning is only written at a high trace
       // level.
-      if (tracer != null && tracer.TraceLevel >= TraceLevel.High)
+      if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
         tracer.Warning("The window content has unknown derivation. The window will be activated, but focusing on the editor is not guaranteed. (EditorType={0}; DocumentType={1}; ContentType={2})",
           editor.EditorID, editor.Document.Type, window.Content.GetType().FullName);
 

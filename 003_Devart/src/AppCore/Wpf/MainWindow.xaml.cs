@@ -316,12 +316,16 @@ namespace Devart.AppCore.Wpf
         }
 
         /// <summary>
-        /// This always reports success, even if a Closing handler canceled the close.
+        /// This reports whether the window closed; false when a Closing handler canceled the close.
         /// </summary>
         public new bool Close()
         {
+            bool closed = false;
+            EventHandler onClosed = delegate { closed = true; };
+            Closed += onClosed;
             base.Close();
-            return true;
+            Closed -= onClosed;
+            return closed;
         }
 
         void IWindow.Show()

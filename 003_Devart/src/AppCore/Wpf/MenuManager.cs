@@ -29,7 +29,7 @@ namespace Devart.AppCore.Wpf {
 
       UIUpdateService.Current.Initialized += this.Current_Initialized;
 
-      if (tracer != null && tracer.TraceLevel >= TraceLevel.Debug) {
+      if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose) {
         tracer.Write("Menu manager created.");
       }
     }
@@ -73,14 +73,14 @@ namespace Devart.AppCore.Wpf {
     }
 
     internal void BuildMainMenu(Menu menu) {
-      if (tracer != null && tracer.TraceLevel >= TraceLevel.Debug) {
+      if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose) {
         tracer.Write("Main menu building stared.");
       }
       // Only the main menu is kept for UpdateUI; context menus and submenus are refreshed when
       // they open.
       this.openedMenus.Add(menu);
       this.BuildMenuFromPath(MainMenuPath, menu, false, false);
-      if (tracer != null && tracer.TraceLevel >= TraceLevel.Debug) {
+      if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose) {
         tracer.Write("Main menu building finished.");
       }
     }

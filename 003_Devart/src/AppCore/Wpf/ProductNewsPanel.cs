@@ -106,7 +106,7 @@ namespace Devart.AppCore.Wpf
       if (realUri.Scheme != Uri.UriSchemeHttp && realUri.Scheme != Uri.UriSchemeHttps)
         return;
 
-      Process.Start(realUri.AbsoluteUri);
+      Process.Start(new ProcessStartInfo(realUri.AbsoluteUri) { UseShellExecute = true });
     }
 
     private void CloseButton_Click(object sender, RoutedEventArgs e)

@@ -69,8 +69,7 @@ namespace Devart.AppCore.Wpf
         IconControl.Template = (ControlTemplate)this.FindResource("NewIconTemplate");
         this.SetValue(ShowDownloadLinkProperty, true);
 
-        // Shows the product title stored under "display", not the version number.
-        this.SetValue(DescriptionProperty, string.Format("New version {0} is available.", task.Data["display"]));
+        this.SetValue(DescriptionProperty, string.Format("New version {0} is available.", task.Data["version"]));
       }
       else
       {        
@@ -86,7 +85,7 @@ namespace Devart.AppCore.Wpf
 
     private void Download_Click(object sender, RoutedEventArgs e)
     {
-      Process.Start(downloadUrl);
+      Process.Start(new ProcessStartInfo(downloadUrl) { UseShellExecute = true });
     }
   }
 }

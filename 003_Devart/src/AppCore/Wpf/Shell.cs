@@ -108,7 +108,7 @@ namespace Devart.AppCore.Wpf
         /// null outputs when the user cancels. The document must be an IFileDocument, and each
         /// format needs a non-empty extension and name.
         /// </summary>
-        private bool DefaultFilePathChooser(SaveEntryGroup group, out string filePath, out string format)
+        private bool DefaultFilePathChooser(SaveEntryGroup group, out string filePath, out string chosenFormat)
         {
             IFileDocument fileDocument = (IFileDocument)group.Document;
 
@@ -170,12 +170,12 @@ namespace Devart.AppCore.Wpf
             if (fileDialog.ShowDialog() == false)
             {
                 filePath = null;
-                format = null;
+                chosenFormat = null;
                 return false;
             }
 
             filePath = fileDialog.FileName;
-            format = formats[fileDialog.FilterIndex - 1].Format;
+            chosenFormat = formats[fileDialog.FilterIndex - 1].Format;
 
             return true;
         }
@@ -258,14 +258,14 @@ namespace Devart.AppCore.Wpf
         private bool Save_Update(ICommand command, object context, object source)
         {
             IWindow activeWindow = this.uiCore.Windows.ActiveDocumentWindow;
+            command.Enabled = false;
             if (activeWindow != null)
             {
                 IDocumentEditor activeEditor = this.FetchEditor(activeWindow, false);
                 if (activeEditor != null)
                 {
+                    // The command is enabled only when the active document window has an editor.
                     command.Enabled = true;
-                    // Enabled is set only when an editor exists. Otherwise the command keeps
-                    // whatever state it had before this update.
                     command.Text = string.Format(this.core.SR.GetString("StandardCommands.Save_TextFormat"), activeEditor.Document.Name);
                 }
             }
@@ -283,6 +283,7 @@ namespace Devart.AppCore.Wpf
         private bool SaveAs_Update(ICommand command, object context, object source)
         {
             IWindow activeWindow = this.uiCore.Windows.ActiveDocumentWindow;
+            command.Enabled = false;
             if (activeWindow != null)
             {
                 IDocumentEditor activeEditor = this.FetchEditor(activeWindow, false);
@@ -1499,14 +1500,16 @@ namespace Devart.AppCore.Wpf
                         }
                     }
 
-                    // If no editor could be created, the loop moves on to the next document type.
-                    // A document created in this pass is not disposed on that path.
+                    // If no editor could be created, the loop moves on to the next document type,
+                    // and a document created in this pass is disposed first.
                     if (editor == null)
                     {
                         if (this.tracer != null && this.tracer.TraceLevel >= TraceLevel.Error)
                             this.tracer.Error(
                                 "All suggested editor factories failed to create an editor for a document of type '{0}' with moniker '{1}'.",
                                 documentType, moniker);
+                        if (newDocumentCreated)
+                            this.SafeDispose(document);
                         continue;
                     }
 

@@ -10,7 +10,7 @@ namespace Devart.AppCore.Wpf
     /// Window content around one document editor. It raises StateChanged whenever the attached
     /// document changes, so window captions and the modified mark can refresh.
     /// </summary>
-    internal sealed class SingleViewEditorContent : ISingleViewEditorContent
+    internal sealed class SingleViewEditorContent : ISingleViewEditorContent, IDisposable, IServiceProvider
     {
         #region Fields
 

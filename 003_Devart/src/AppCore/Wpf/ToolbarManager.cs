@@ -47,7 +47,7 @@ namespace Devart.AppCore.Wpf
             // the handler unsubscribes itself, so it runs once.
             UIUpdateService.Current.Initialized += new EventHandler(Current_Initialized);
 
-            if (tracer != null && tracer.TraceLevel >= TraceLevel.Info)
+            if (tracer != null && tracer.TraceLevel >= TraceLevel.Information)
                 tracer.Write("Toolbar manager created.");
         }
 
@@ -127,7 +127,7 @@ namespace Devart.AppCore.Wpf
 
         internal void BuildToolbars(ToolBarTray toolbarTray)
         {
-            if (tracer != null && tracer.TraceLevel >= TraceLevel.Info)
+            if (tracer != null && tracer.TraceLevel >= TraceLevel.Information)
                 tracer.Write("Toolbars building stared.");
 
             IDataNode toolbars;
@@ -180,13 +180,12 @@ namespace Devart.AppCore.Wpf
                 UpdateToolbar(toolBar, UIUpdateService.Current.GetCommandTarget());
             }
 
-            if (tracer != null && tracer.TraceLevel >= TraceLevel.Info)
+            if (tracer != null && tracer.TraceLevel >= TraceLevel.Information)
                 tracer.Write("Toolbars building finished.");
         }
 
         /// <summary>
-        /// Returns true whenever the path exists, even if no toolbar could be built from it;
-        /// toolBar is then null.
+        /// Returns true only when a toolbar was built from the path.
         /// </summary>
         internal bool BuildToolBarFromPath(string path, out ToolBar toolBar)
         {
@@ -199,7 +198,7 @@ namespace Devart.AppCore.Wpf
             if (toolBar != null)
                 createdToolbars.Add(toolBar);
 
-            return true;
+            return toolBar != null;
         }
 
        
@@ -579,26 +578,26 @@ namespace Devart.AppCore.Wpf
         }
 
         /// <summary>
-        /// Builds a new link only when the active window has changed, so the existing link is
-        /// reused on every update pass.
+        /// Builds a new link only when the active window has changed or has no link yet, so the
+        /// existing link is reused on every update pass. A window without content gets no link.
         /// </summary>
         internal void RefreshChain()
         {
             IWindow window = windows.ActiveWindow;
             IWindow docWindow = windows.ActiveDocumentWindow;
 
-            if (window != null)
+            if (window != null && window.Content != null)
             {
-                if (!object.ReferenceEquals(lastActiveWindow, window))
+                if (activeWindowTarget == null || !object.ReferenceEquals(lastActiveWindow, window))
                     activeWindowTarget = new CommandTargetLink(window.Content);
             }
             else activeWindowTarget = null;
 
             // When the active window is itself the document window, only one link is kept, so that
             // window is not asked twice.
-            if (docWindow != null && !object.ReferenceEquals(window, docWindow))
+            if (docWindow != null && docWindow.Content != null && !object.ReferenceEquals(window, docWindow))
             {
-                if (!object.ReferenceEquals(lastActiveDocumentWindow, docWindow))
+                if (activeDocWindowTarget == null || !object.ReferenceEquals(lastActiveDocumentWindow, docWindow))
                     activeDocWindowTarget = new CommandTargetLink(docWindow.Content);
             }
             else activeDocWindowTarget = null;

@@ -56,7 +56,7 @@ namespace Devart.AppCore.Wpf
 			openedWindows = new List<IWindow>();
 			readonlyOpenedWindows = new System.Collections.ObjectModel.ReadOnlyCollection<IWindow>(openedWindows);
 
-          if (tracer != null && tracer.TraceLevel >= TraceLevel.V5) 
+          if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose) 
 				this.tracer.Write("Window manager created.");
 		}
 
@@ -210,7 +210,7 @@ namespace Devart.AppCore.Wpf
 			documentWindow.DockContent.Closing += DockContent_Closing;
 			documentWindow.DockContent.Closed += DockContent_Closed;
 
-			if (tracer != null && tracer.TraceLevel >= TraceLevel.V5)
+			if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 				tracer.Write("A document window with content of type '{0}' is created.", content.GetType().FullName);
 
 			return documentWindow;
@@ -227,12 +227,12 @@ namespace Devart.AppCore.Wpf
 			IDocumentWindowContent content = window.Content as IDocumentWindowContent;
 			if (content != null)
 			{
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.V5)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 					tracer.Write("Closing a document window with content of type '{0}'...", content.GetType().FullName);
 
 				e.Cancel = !content.Close();
 
-				if (e.Cancel && tracer != null && tracer.TraceLevel >= TraceLevel.V5)
+				if (e.Cancel && tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 					tracer.Write("A document window closing with content of type '{0}' was canceled.", content.GetType().FullName);
 			}
 		}
@@ -252,7 +252,7 @@ namespace Devart.AppCore.Wpf
 
 			openedWindows.Remove(window);
 
-			if (tracer != null && tracer.TraceLevel >= TraceLevel.V5)
+			if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 				tracer.Write("A document window with content of type '{0}' is closed.", window.Content.GetType().FullName);
 
 			window.Dispose();
@@ -324,7 +324,7 @@ namespace Devart.AppCore.Wpf
 					"Can't create toolwindow content. Plugin service 'IToolWindowContentFactory' is not loaded. Plugin ID: '{0}', toolwindow ID: '{1}'",
 					toolwindow.PluginID, toolwindow.ID);
 
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.V1)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 					tracer.Error(message);
 
 				((ToolWindow)loadedToolWindows[toolwindow.ID]).SetErrorContent(message);
@@ -355,7 +355,7 @@ namespace Devart.AppCore.Wpf
 						toolwindow.PluginID, toolwindow.ID);
 				}
 
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.V1)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 					tracer.Error(contentCreationError);
 
 				((ToolWindow) loadedToolWindows[toolwindow.ID]).SetErrorContent(contentCreationError);
@@ -371,7 +371,7 @@ namespace Devart.AppCore.Wpf
 			catch (Exception ex)
 			{
 				contentCreationError = ex.Message + Environment.NewLine + ex.StackTrace;
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.V1)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 					tracer.Error(contentCreationError);
 
 				((ToolWindow)loadedToolWindows[toolwindow.ID]).SetErrorContent(contentCreationError);
@@ -406,7 +406,7 @@ namespace Devart.AppCore.Wpf
 			}
 			catch (Exception ex)
 			{
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.V1)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Error)
 				{
 					tracer.Error("Layout saving failed:");
 					tracer.Error(ex.Message);
@@ -432,7 +432,7 @@ namespace Devart.AppCore.Wpf
 			}
 			catch (Exception ex)
 			{
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.V2)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
 				{
 					tracer.Warning("Default layout is not loaded.");
 					tracer.Warning(ex.Message);
@@ -457,14 +457,14 @@ namespace Devart.AppCore.Wpf
 
 		internal void Initialize()
 		{
-			if (tracer != null && tracer.TraceLevel >= TraceLevel.V5)
+			if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 				tracer.Write("Window manager initialization started.");
 
 			IDataNode toolwindows;
 			// A missing or empty registration node leaves no tool windows registered.
 			if (!Tree.TryGetNode(null, ToolWindowsPath, out toolwindows) || toolwindows.Items.Count == 0)
 			{
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.V2)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
 					tracer.Warning("Registration of toolwindows '{0}' is absent.", ToolWindowsPath);
 
 				return;
@@ -480,14 +480,14 @@ namespace Devart.AppCore.Wpf
 				// warning.
 				if (registeredToolWindows.ContainsKey(toolwindowInfo.ID))
 				{
-					if (tracer != null && tracer.TraceLevel >= TraceLevel.V2)
+					if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
 						tracer.Warning("Duplicate toolwindow id '{0}'.", toolwindowInfo.ID);
 				}
 				else
 					registeredToolWindows.Add(toolwindowInfo.ID, toolwindowInfo);
 			}
 
-			if (tracer != null && tracer.TraceLevel >= TraceLevel.V5)
+			if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 				tracer.Write("Window manager initialization finished.");
 		}
 
@@ -502,7 +502,7 @@ namespace Devart.AppCore.Wpf
 			string id;
 			if (!toolwindowItem.TryGetValue("id", out id) || String.IsNullOrEmpty(id))
 			{
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.V2)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
 					tracer.Warning("Invalid toolwindow item (owner '{0}'): 'id' attribute is missing or empty.", toolwindowItem.Owner);
 				return false;
 			}
@@ -510,21 +510,21 @@ namespace Devart.AppCore.Wpf
 			string title;
 			if (!toolwindowItem.TryGetValue("title", out title) || String.IsNullOrEmpty(title))
 			{
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.V2)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
 					tracer.Warning("Invalid toolwindow item (owner '{0}'): 'title' attribute is missing or empty.", toolwindowItem.Owner);
 			}
 
 			string tabText;
 			if (!toolwindowItem.TryGetValue("tabtext", out tabText) || String.IsNullOrEmpty(tabText))
 			{
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.V2)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
 					tracer.Warning("Invalid toolwindow item (owner '{0}'): 'tabtext' attribute is missing or empty.", toolwindowItem.Owner);
 			}
 
 			string icon;
 			if (!toolwindowItem.TryGetValue("icon", out icon) || String.IsNullOrEmpty(icon))
 			{
-				if (tracer != null && tracer.TraceLevel >= TraceLevel.V2)
+				if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
 					tracer.Warning("Invalid toolwindow item (owner '{0}'): 'icon' attribute is missing or empty.", toolwindowItem.Owner);
 			}
 
@@ -539,7 +539,7 @@ namespace Devart.AppCore.Wpf
 				}
 				catch (ArgumentException ex)
 				{
-					if (tracer != null && tracer.TraceLevel >= TraceLevel.V2)
+					if (tracer != null && tracer.TraceLevel >= TraceLevel.Warning)
 					{
 						tracer.Warning("Invalid toolwindow item (owner '{0}'): 'defaultposition' attribute value is invalid ('{1}').",
 							toolwindowItem.Owner, strPos);

@@ -118,7 +118,7 @@ namespace Devart.AppCore.Wpf {
         try {
           ITracer tracer = this.serviceProvider.GetService<ITracer>(false);
           // The trace is attached only when tracing is on and writes to a file.
-          if (tracer != null && tracer.TraceLevel != TraceLevel.None) {
+          if (tracer != null && tracer.TraceLevel != TraceLevel.Off) {
             string currentTraceFile = tracer.FilePath;
             if (!string.IsNullOrEmpty(currentTraceFile)) {
               string traceEvents = tracer.LastEvents;
@@ -143,7 +143,7 @@ namespace Devart.AppCore.Wpf {
         } catch (MapiException mapiException) {
           // A user abort in the mail client keeps the dialog open; any other MAPI failure falls
           // through to SMTP.
-          if (mapiException.ErrorCode == MapiException.User_Abort) {
+          if (mapiException.ErrorCode == MAPI.E_USER_ABORT) {
             isCanceled = true;
           } else {
             isError = true;

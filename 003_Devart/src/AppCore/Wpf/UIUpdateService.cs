@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using Devart.AppCore.Contracts;
+
+namespace Devart.AppCore.Wpf
+{
+    /// <summary>
+    /// Routes the UI's commands through the active windows and, whenever the main window's
+    /// dispatcher has nothing more to do, has the registered menus and toolbars update their
+    /// commands' state.
+    /// </summary>
+    internal sealed class UIUpdateService
+    {
+        private static readonly UIUpdateService current = new UIUpdateService();
+
+        private InternalCommandTarget commandTarget;
+        private List<IUIUpdate> clients = new List<IUIUpdate>();
+
+        private UIUpdateService()
+        {
+        }
+
+        internal static UIUpdateService Current
+        {
+            get { return current; }
+        }
+
+        /// <summary>
+        /// Raised once Initialize has set up the command chain.
+        /// </summary>
+        internal event EventHandler Initialized;
+
+        internal void Initialize(Window window, ICommandManager commands, IWindowManager windows)
+        {
+            if (window == null)
+                throw new ArgumentNullException("window");
+
+            this.commandTarget = new InternalCommandTarget(commands, windows);
+            window.Dispatcher.Hooks.DispatcherInactive += this.Dispatcher_Inactive;
+
+            if (this.Initialized != null)
+                this.Initialized(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Null until Initialize runs; the chain follows the windows active at the time of the call.
+        /// </summary>
+        internal ICommandTarget GetCommandTarget()
+        {
+            if (this.commandTarget == null)
+                return null;
+
+            this.commandTarget.RefreshChain();
+            return this.commandTarget;
+        }
+
+        internal void RegisterToUpdate(IUIUpdate client)
+        {
+            if (client == null)
+                throw new ArgumentNullException("client");
+
+            this.clients.Add(client);
+        }
+
+        private void Dispatcher_Inactive(object sender, EventArgs e)
+        {
+            ICommandTarget target = this.GetCommandTarget();
+            for (int i = 0; i < this.clients.Count; i++)
+                this.clients[i].UpdateUI(target);
+        }
+    }
+}
