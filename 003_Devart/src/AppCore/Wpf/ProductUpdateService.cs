@@ -53,7 +53,7 @@ namespace Devart.AppCore.Wpf
       try
       {
         // Every level other than Release asks for beta builds.
-        var str = handler.GetLatestVersion(productInfo.ProductCode, productInfo.Level == ProductLevel.Release ? BuildType.Release : BuildType.Beta);
+        var str = handler.GetLatestVersion(productInfo.ProductCode, productInfo.Level == ProductLevel.RTM ? BuildType.Release : BuildType.Beta);
         // A beta reply is "version;beta", e.g. "1.2;3"; the version is the part before the ';'.
         var productVersion = new Version(str.Split(';')[0]);
         task.Data["display"] = productInfo.Title;

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
@@ -87,7 +86,7 @@ namespace Devart.AppCore.Wpf
         /// </summary>
         private bool SimpleSaveActionChooser(IList<SaveEntryGroup> groups, out SaveAction saveAction)
         {
-            saveAction = SaveAction.Nothing;
+            saveAction = SaveAction.Discard;
 
             string message = "Do you want to save changes made to the following documents:";
             foreach (SaveEntryGroup group in groups)
@@ -276,7 +275,7 @@ namespace Devart.AppCore.Wpf
         private bool SaveAs_Execute(ICommand command, object context, object source)
         {
             IWindow activeWindow = this.uiCore.Windows.ActiveDocumentWindow;
-            this.SaveDocument(activeWindow, SaveAction.ForceToFile);
+            this.SaveDocument(activeWindow, SaveAction.ChooseDestination);
             return true;
         }
 
@@ -406,7 +405,7 @@ namespace Devart.AppCore.Wpf
         public bool SaveDocument(IWindow window, SaveAction saveAction, Dictionary<string, object> additionalParameters)
         {
             // Nothing never touches the window, so even a window without an editor passes here.
-            if (saveAction == SaveAction.Nothing) return true;
+            if (saveAction == SaveAction.Discard) return true;
 
             // Saving requires a real editor, so this throws for other content. The close overloads
             // pass false, so contents without a document can still be closed.
@@ -433,7 +432,7 @@ namespace Devart.AppCore.Wpf
             if (windows == null)
                 throw new ArgumentNullException("windows");
 
-            if (saveAction == SaveAction.Nothing) return true;
+            if (saveAction == SaveAction.Discard) return true;
 
             List<SaveEntry> saveEntries = new List<SaveEntry>();
 
@@ -541,7 +540,7 @@ namespace Devart.AppCore.Wpf
         {
             // Closing everything asks to save only modified documents, and only when no other lock
             // holder keeps them.
-            return this.CloseAllWindows(SaveAction.SaveIfModified);
+            return this.CloseAllWindows(SaveAction.Prompt);
         }
 
         public bool CloseAllWindows(SaveAction saveAction)
@@ -704,7 +703,7 @@ namespace Devart.AppCore.Wpf
                     SaveEntry saveEntry = new SaveEntry();
                     saveEntry.Document = document;
                     saveEntry.LockHolder = lockHolder;
-                    saveEntry.SaveAction = SaveAction.SaveIfModified;
+                    saveEntry.SaveAction = SaveAction.Prompt;
                     saveEntry.Close = true;
 
                     this.UpdateEditorAndWindow(saveEntry);
@@ -784,7 +783,7 @@ namespace Devart.AppCore.Wpf
                 // lock holder of the document. For example, with 2 locks and only 1 entry holding
                 // one of them, count is 1 and the document is not saved or prompted for, because
                 // another holder keeps it open.
-                if (lockHolders != null && lockHolders.Count > 0 && group.SaveAction == SaveAction.SaveIfModified)
+                if (lockHolders != null && lockHolders.Count > 0 && group.SaveAction == SaveAction.Prompt)
                 {
                     int count = 0;
                     for (int m = 0; m < group.Entries.Count; m++)
@@ -796,7 +795,7 @@ namespace Devart.AppCore.Wpf
                     // Entries whose LockHolder is null are never counted. So a document with locks
                     // but no matched entries always ends up as Nothing here.
                     if (count != lockHolders.Count)
-                        group.SaveAction = SaveAction.Nothing;
+                        group.SaveAction = SaveAction.Discard;
                 }
             }
 
@@ -846,12 +845,12 @@ namespace Devart.AppCore.Wpf
             {
                 // Only SaveIfModified groups are decided here. An unmodified one becomes Nothing.
                 // Save, Force and ForceToFile groups pass through without a prompt.
-                if (group.SaveAction == SaveAction.SaveIfModified)
+                if (group.SaveAction == SaveAction.Prompt)
                 {
                     if (group.Document.IsModified)
                         forUpdate.Add(group);
                     else
-                        group.SaveAction = SaveAction.Nothing;
+                        group.SaveAction = SaveAction.Discard;
                 }
             }
 
@@ -885,7 +884,7 @@ namespace Devart.AppCore.Wpf
                         break;
 
                     default:
-                        if (saveAction != SaveAction.Nothing)
+                        if (saveAction != SaveAction.Discard)
                             throw new InvalidOperationException(string.Format(
                                 "The delegate returned the save action '{0}' that is not allowed.", saveAction));
                         break;
@@ -929,11 +928,11 @@ namespace Devart.AppCore.Wpf
 
             switch (group.SaveAction)
             {
-                case SaveAction.Nothing:
+                case SaveAction.Discard:
                     return true;
                 case SaveAction.Save:
                 case SaveAction.Force:
-                case SaveAction.ForceToFile:
+                case SaveAction.ChooseDestination:
                     break;
                 default:
                     throw new InvalidOperationException(
@@ -970,7 +969,7 @@ namespace Devart.AppCore.Wpf
             // A new document has no real path yet, and ForceToFile is Save As, so both ask the
             // user for a path and format. Otherwise the document is saved back to its moniker in
             // its current format.
-            bool shouldChoose = fileDocument.IsNew || group.SaveAction == SaveAction.ForceToFile;
+            bool shouldChoose = fileDocument.IsNew || group.SaveAction == SaveAction.ChooseDestination;
 
             try
             {
@@ -1006,7 +1005,7 @@ namespace Devart.AppCore.Wpf
         {
             // Save As needs a file destination, so it is rejected for documents that are not
             // IFileDocument.
-            if (group.SaveAction == SaveAction.ForceToFile)
+            if (group.SaveAction == SaveAction.ChooseDestination)
             {
                 throw new NotSupportedException(
                     "Unsupported save action. Unable to choose a new destination for a non-file document.");
@@ -1055,7 +1054,7 @@ namespace Devart.AppCore.Wpf
                         // just handled. The finally block restores the action, even when the close
                         // is refused or throws.
                         SaveAction saveAction = this.GetSaveActionOnClose(entry.Window);
-                        this.SetSaveActionOnClose(entry.Window, SaveAction.Nothing);
+                        this.SetSaveActionOnClose(entry.Window, SaveAction.Discard);
                         try
                         {
                             if (!entry.Window.Close())
@@ -1104,7 +1103,7 @@ namespace Devart.AppCore.Wpf
                 return multiViewEditorContent.SaveActionOnClose;
             }
 
-            return SaveAction.SaveIfModified;
+            return SaveAction.Prompt;
         }
 
         private void SetSaveActionOnClose(IWindow window, SaveAction saveAction)

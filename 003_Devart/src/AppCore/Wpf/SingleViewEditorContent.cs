@@ -55,7 +55,7 @@ namespace Devart.AppCore.Wpf
             this.editor = editor;
             this.editorInfo = editorInfo;
             // Defaults to saving only a modified document when the content is closed.
-            this.SaveActionOnClose = SaveAction.SaveIfModified;
+            this.SaveActionOnClose = SaveAction.Prompt;
             this.documents = documents;
             this.shell = shell;
 
@@ -183,7 +183,7 @@ namespace Devart.AppCore.Wpf
             // The editor may veto closing; in that case no save is attempted.
             if (!editor.Close())
                 return false;
-            if (SaveActionOnClose != SaveAction.None && shell != null)
+            if (SaveActionOnClose != SaveAction.Discard && shell != null)
             {
                 // A failed or cancelled save stops the close; the save goes through the window
                 // that holds the document lock.
