@@ -6,9 +6,9 @@ using Devart.AppCore.Contracts;
 namespace Devart.AppCore.Wpf
 {
     /// <summary>
-    /// Routes the UI's commands through the active windows and, whenever the main window's
-    /// dispatcher has nothing more to do, has the registered menus and toolbars update their
-    /// commands' state.
+    /// Routes the UI's commands through the active windows and has the registered menus and
+    /// toolbars update their commands' state when the UI is idle: WPF suggests a requery at
+    /// background priority once input or focus has been handled.
     /// </summary>
     internal sealed class UIUpdateService
     {
@@ -16,6 +16,7 @@ namespace Devart.AppCore.Wpf
 
         private InternalCommandTarget commandTarget;
         private List<IUIUpdate> clients = new List<IUIUpdate>();
+        private EventHandler requerySuggested;
 
         private UIUpdateService()
         {
@@ -33,11 +34,12 @@ namespace Devart.AppCore.Wpf
 
         internal void Initialize(Window window, ICommandManager commands, IWindowManager windows)
         {
-            if (window == null)
-                throw new ArgumentNullException("window");
-
             this.commandTarget = new InternalCommandTarget(commands, windows);
-            window.Dispatcher.Hooks.DispatcherInactive += this.Dispatcher_Inactive;
+            // WPF holds RequerySuggested handlers weakly, so the delegate is kept here.
+            this.requerySuggested = new EventHandler(this.RequerySuggested);
+            System.Windows.Input.CommandManager.RequerySuggested += this.requerySuggested;
+            // The first update comes without waiting for input.
+            System.Windows.Input.CommandManager.InvalidateRequerySuggested();
 
             if (this.Initialized != null)
                 this.Initialized(this, EventArgs.Empty);
@@ -63,7 +65,7 @@ namespace Devart.AppCore.Wpf
             this.clients.Add(client);
         }
 
-        private void Dispatcher_Inactive(object sender, EventArgs e)
+        private void RequerySuggested(object sender, EventArgs e)
         {
             ICommandTarget target = this.GetCommandTarget();
             for (int i = 0; i < this.clients.Count; i++)
