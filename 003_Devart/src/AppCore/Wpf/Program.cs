@@ -15,7 +15,9 @@ namespace Devart.AppCore.Wpf
 		[STAThread]
 		private static void Main()
 		{
-			Application application = new Application();
+			// App holds the styles the window manager and the tool windows look up.
+			App application = new App();
+			application.InitializeComponent();
 			application.ShutdownMode = ShutdownMode.OnMainWindowClose;
 
 			Core core = new Core();
