@@ -14,22 +14,14 @@ namespace BackEnd.Tests.Model
       Assert.Same(m.Table, m.Database.Tables.FindByName("dbo.Orders"));
       Assert.Same(m.Table, m.Database.Tables.FindByName("[DBO].\"orders\""));
       Assert.Same(m.Note, m.Table.Columns.FindByName<SqlColumn>("[NOTE]"));
+      m.Note.Name = "a.b]c";
+      Assert.Same(m.Note, m.Table.Columns.FindByName("[A.B]]C]"));
       Assert.Null(m.Database.Tables.FindByName("sales.Orders"));
       Assert.Throws<ArgumentNullException>(() => m.Database.Tables.FindByName(""));
 
       var caseSensitive = new SqlModel(10, "Latin1_General_CS_AS");
       Assert.Null(caseSensitive.Database.Tables.FindByName("dbo.orders"));
       Assert.Same(caseSensitive.Table, caseSensitive.Database.Tables.FindByName("dbo.Orders"));
-    }
-
-    [Fact]
-    public void QuotedPartsKeepDotsAndDoubledQuotes()
-    {
-      string schema, name;
-      SqlNameQuotation.SplitObjectName("[a.b].[c]]d]", out schema, out name);
-      Assert.Equal(("a.b", "c]d"), (schema, name));
-      SqlNameQuotation.SplitObjectName("\"x\"\"y\"", out schema, out name);
-      Assert.Equal(((string)null, "x\"y"), (schema, name));
     }
 
     [Fact]

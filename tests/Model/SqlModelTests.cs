@@ -96,6 +96,9 @@ namespace BackEnd.Tests.Model
       Assert.Equal(SqlDataType.Integer, m.Id.DataType);
       Assert.Same(m.Note, m.IndexNote.ColumnRef);
       Assert.Same(m.Index, m.Key.IndexRef);
+      var foreignKey = m.Fill(new SqlForeignKey(), 8, "FK_Lines", m.Fill(new SqlTable(), 101, "Lines", m.Database));
+      foreignKey.ReferencedObjectId = 100;
+      Assert.Same(m.Table, foreignKey.TableRef);
       Assert.Same(m.Table, m.Id.FindParent<SqlTable>("Table"));
       Assert.Same(m.Note, m.Table.Columns.GetEntityByID(2));
       Assert.Null(m.Table.Columns.GetEntityByID(3));
