@@ -62,6 +62,24 @@ namespace BackEnd.Tests.Foundation
 		}
 
 		[Fact]
+		public void TaskCanceledBeforeItsTurnCancelsTheJob()
+		{
+			var log = new List<string>();
+			AsyncTask a = Step(log, "a"), b = Step(log, "b");
+			var job = new AsyncJob();
+			job.AddTask(a);
+			job.AddTask(b);
+			job.DefineDependency(b, a);
+			b.Cancel();
+
+			job.Start();
+
+			Assert.True(job.AsyncWaitHandle.WaitOne(10000));
+			Assert.Equal(TaskState.Canceled, job.State);
+			Assert.Equal(new[] { "a" }, log);
+		}
+
+		[Fact]
 		public void CancelStopsJobWhileTaskRuns()
 		{
 			var running = new ManualResetEvent(false);

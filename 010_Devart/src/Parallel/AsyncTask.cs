@@ -170,20 +170,28 @@ namespace Devart.Parallel
 
 		internal void Perform(bool synchronously, AsyncJob job)
 		{
+			bool canceled;
 			lock (this)
 			{
-				// A task cancelled before its turn is not run.
-				if (this.state == TaskState.Canceled)
-					return;
+				// A task cancelled before its turn is not run; its job is told below that it ended,
+				// since Cancel did not tell it.
+				canceled = this.state == TaskState.Canceled;
+				if (!canceled)
+				{
+					if (this.state != TaskState.Scheduled)
+						throw new InvalidOperationException("The task is in progress or finished.");
 
-				if (this.state != TaskState.Scheduled)
-					throw new InvalidOperationException("The task is in progress or finished.");
-
-				this.state = TaskState.Starting;
-				this.completedSynchronously = synchronously;
+					this.state = TaskState.Starting;
+					this.completedSynchronously = synchronously;
+				}
 			}
 
-			if (synchronously)
+			if (canceled)
+			{
+				if (job != null)
+					job.OnTaskCompleted(this);
+			}
+			else if (synchronously)
 				this.Run(job);
 			else
 				ThreadPool.QueueUserWorkItem(delegate { this.Run(job); });
