@@ -7,6 +7,7 @@ using System.Xml;
 using Devart.AppCore;
 using Devart.AppCore.Contracts;
 using Devart.AppCore.Plugins;
+using Devart.Foundation;
 using Xunit;
 
 namespace BackEnd.Tests.Core
@@ -90,6 +91,13 @@ namespace BackEnd.Tests.Core
 
 			Core core = Start();
 
+			// The log goes to the program's folder.
+			Tracer tracer = (Tracer)core.Tracer;
+			tracer.TraceLevel = TraceLevel.Error;
+			tracer.Error("start");
+			tracer.TraceLevel = TraceLevel.Off;
+			Assert.Equal(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar), Path.GetDirectoryName(tracer.FilePath));
+
 			Assert.True(File.Exists(LocalData("user/plugins.cache")));
 			Assert.True(core.Plugins.IsPluginLoaded("CoreTests.Main"));
 			CoreTestPlugin plugin = Assert.Single(CoreTestPlugin.Sited);
@@ -118,6 +126,9 @@ namespace BackEnd.Tests.Core
 			try
 			{
 				Assert.True(core.Plugins.IsPluginLoaded("CoreTests.Main"));
+				IDataItem service = core.Tree.GetNode(null, "Services").Items[0];
+				Assert.Equal("CoreTests.Main", service.Owner);
+				Assert.Equal(new[] { "id" }, service.ValueNames);
 				Assert.Equal("echo:x", core.Services.GetService<IEchoService>().Echo("x"));
 				Assert.Equal(1, core.Options.GetValue<int>("CoreTests.Options", "Count"));
 			}
@@ -126,7 +137,7 @@ namespace BackEnd.Tests.Core
 				Stop(core);
 			}
 		}
-			[Fact]
+		[Fact]
 		public void Services_DeclaredOneServedByOwner_RegisteredOneByDelegate_UnknownOneFails()
 		{
 			WriteManifests();

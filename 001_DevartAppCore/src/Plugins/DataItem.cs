@@ -106,12 +106,15 @@ namespace Devart.AppCore.Plugins
 			if (reader.HasAttributes)
 			{
 				// Only an owner attribute in the plugin schema namespace counts as the owner; the
-				// loop below still stores every attribute, including that one, as a value.
+				// loop below stores every other attribute as a value.
 				result.owner = reader.GetAttribute("owner", DataTree.XmlNamespace);
 
 				for (int i = 0; i < reader.AttributeCount; i++)
 				{
 					reader.MoveToAttribute(i);
+
+					if (reader.LocalName == "owner" && reader.NamespaceURI == DataTree.XmlNamespace)
+						continue;
 
 					result.values[reader.Name.ToLowerInvariant()] = reader.Value;
 				}
