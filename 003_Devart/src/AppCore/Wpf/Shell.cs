@@ -1518,7 +1518,8 @@ namespace Devart.AppCore.Wpf
                     bool documentLocked = false;
 
                     // Cleanup runs in the reverse order of creation. The lock is released only
-                    // when LockDocument succeeded, so a lock that was never taken is not released.
+                    // when LockDocument succeeded, so a lock that was never taken is not released,
+                    // and only when no content was made, since disposing the content releases it.
                     try
                     {
                         lockEdit = new LockDocumentEdit(editor, this.core.Tracer);
@@ -1538,7 +1539,7 @@ namespace Devart.AppCore.Wpf
 
                         if (lockEdit != null)
                         {
-                            if (documentLocked)
+                            if (documentLocked && content == null)
                                 docManager.UnlockDocument(lockEdit);
 
                             this.SafeDispose(lockEdit);

@@ -3,7 +3,8 @@ namespace Devart.Wpf.Docking {
 
   /// <summary>
   /// Raised before a content moves: NewDockPosition is where it goes, Hidden when it is closed or
-  /// hidden by PerformClose, and then ShowMethod is null.
+  /// hidden by PerformClose, and then ShowMethod is null. Raised too, as a Select where the content
+  /// is, when its tab comes to the front.
   /// </summary>
   public sealed class DockContentStateEventArgs : EventArgs {
     internal DockContentStateEventArgs(DockContent dockContent, DockPosition newDockPosition, DockContentShowMethod? showMethod) {

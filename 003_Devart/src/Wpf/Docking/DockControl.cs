@@ -207,6 +207,16 @@ namespace Devart.Wpf.Docking {
     }
 
     /// <summary>
+    /// Told as a Select at the content's place, so a handler that fills a content when it is
+    /// shown fills one that comes to the front by a click on its tab or its auto-hide button.
+    /// </summary>
+    internal void OnTabSelected(DockContent content) {
+      if (DockContentStateChanging != null) {
+        DockContentStateChanging(this, new DockContentStateEventArgs(content, content._dockPosition, DockContentShowMethod.Select));
+      }
+    }
+
+    /// <summary>
     /// Hidden contents stay in DockContents; closed ones leave it.
     /// </summary>
     internal void CloseContent(DockContent content, Boolean hide) {

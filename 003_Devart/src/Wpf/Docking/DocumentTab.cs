@@ -69,6 +69,17 @@ namespace Devart.Wpf.Docking {
       ToolTip = String.IsNullOrEmpty(_dockContent.Description) ? null : _dockContent.Description;
     }
 
+    /// <summary>
+    /// A tab that comes to the front shows its content, though it may have been placed with
+    /// Deselect (as a saved layout does with a tab behind another) or only opened in the popup.
+    /// </summary>
+    protected override void OnSelected(RoutedEventArgs e) {
+      base.OnSelected(e);
+      if (_dockContent._dockControl != null) {
+        _dockContent._dockControl.OnTabSelected(_dockContent);
+      }
+    }
+
     protected override void OnGotKeyboardFocus(KeyboardFocusChangedEventArgs e) {
       base.OnGotKeyboardFocus(e);
       _dockContent.Activate();
