@@ -82,7 +82,7 @@ namespace Devart.AppCore.Wpf
 
         /// <summary>
         /// This asks one Yes/No/Cancel question for all the listed documents. Cancel returns false,
-        /// which aborts the operation. No means Nothing and Yes means Save, and both return true.
+        /// which aborts the operation. No means Discard and Yes means Save, and both return true.
         /// </summary>
         private bool SimpleSaveActionChooser(IList<SaveEntryGroup> groups, out SaveAction saveAction)
         {
@@ -287,7 +287,7 @@ namespace Devart.AppCore.Wpf
             {
                 IDocumentEditor activeEditor = this.FetchEditor(activeWindow, false);
                 // Save As is offered only for file documents, which matches SaveNonFileDocument
-                // rejecting ForceToFile.
+                // rejecting ChooseDestination.
                 IFileDocument fileDocument = activeEditor == null ? null : activeEditor.Document as IFileDocument;
 
                 if (fileDocument != null)
@@ -404,7 +404,7 @@ namespace Devart.AppCore.Wpf
 
         public bool SaveDocument(IWindow window, SaveAction saveAction, Dictionary<string, object> additionalParameters)
         {
-            // Nothing never touches the window, so even a window without an editor passes here.
+            // Discard never touches the window, so even a window without an editor passes here.
             if (saveAction == SaveAction.Discard) return true;
 
             // Saving requires a real editor, so this throws for other content. The close overloads
@@ -694,7 +694,7 @@ namespace Devart.AppCore.Wpf
 
             // Every lock of every held document also gets an entry, including locks with no
             // window. That way the lock-count check in SaveAndClose sees all holders and lets
-            // SaveIfModified prompt. Duplicates with the window entries above are removed below.
+            // Prompt action. Duplicates with the window entries above are removed below.
             foreach (IDocument document in documentManager.HeldDocuments)
             {
                 IList<IDocumentLockHolder> lockHolders = documentManager.GetDocumentLocks(document);
@@ -779,7 +779,7 @@ namespace Devart.AppCore.Wpf
             foreach (SaveEntryGroup group in groupByDocument.Values)
             {
                 IList<IDocumentLockHolder> lockHolders = documentManager.GetDocumentLocks(group.Document);
-                // A SaveIfModified group is downgraded to Nothing unless its entries cover every
+                // A Prompt group is downgraded to Discard unless its entries cover every
                 // lock holder of the document. For example, with 2 locks and only 1 entry holding
                 // one of them, count is 1 and the document is not saved or prompted for, because
                 // another holder keeps it open.
@@ -793,7 +793,7 @@ namespace Devart.AppCore.Wpf
                     }
 
                     // Entries whose LockHolder is null are never counted. So a document with locks
-                    // but no matched entries always ends up as Nothing here.
+                    // but no matched entries always ends up as Discard here.
                     if (count != lockHolders.Count)
                         group.SaveAction = SaveAction.Discard;
                 }
@@ -843,8 +843,8 @@ namespace Devart.AppCore.Wpf
             // Fill in a range of documents to be requested to save changes
             foreach (SaveEntryGroup group in groups)
             {
-                // Only SaveIfModified groups are decided here. An unmodified one becomes Nothing.
-                // Save, Force and ForceToFile groups pass through without a prompt.
+                // Only Prompt groups are decided here. An unmodified one becomes Discard.
+                // Save, Force and ChooseDestination groups pass through without a prompt.
                 if (group.SaveAction == SaveAction.Prompt)
                 {
                     if (group.Document.IsModified)
@@ -874,8 +874,8 @@ namespace Devart.AppCore.Wpf
                     return false;
                 }
 
-                // The chooser may return only Save, Force or Nothing. ForceToFile and
-                // SaveIfModified are rejected, and the chosen action is then applied to every
+                // The chooser may return only Save, Force or Discard. ChooseDestination and
+                // Prompt are rejected, and the chosen action is then applied to every
                 // modified document alike.
                 switch (saveAction)
                 {
@@ -945,7 +945,7 @@ namespace Devart.AppCore.Wpf
                 return true;
 
             // A plain Save skips documents that are neither modified nor new. Force and
-            // ForceToFile always write.
+            // ChooseDestination always write.
             if (group.SaveAction == SaveAction.Save && !document.IsModified && !document.IsNew)
                 return true;
 
@@ -966,7 +966,7 @@ namespace Devart.AppCore.Wpf
             string filePath = fileDocument.Moniker;
             string format = fileDocument.CurrentFormat.Format;
 
-            // A new document has no real path yet, and ForceToFile is Save As, so both ask the
+            // A new document has no real path yet, and ChooseDestination is Save As, so both ask the
             // user for a path and format. Otherwise the document is saved back to its moniker in
             // its current format.
             bool shouldChoose = fileDocument.IsNew || group.SaveAction == SaveAction.ChooseDestination;
@@ -1087,7 +1087,7 @@ namespace Devart.AppCore.Wpf
         }
 
         /// <summary>
-        /// Contents that are neither single-view nor multi-view editors default to SaveIfModified.
+        /// Contents that are neither single-view nor multi-view editors default to Prompt.
         /// </summary>
         private SaveAction GetSaveActionOnClose(IWindow window)
         {
