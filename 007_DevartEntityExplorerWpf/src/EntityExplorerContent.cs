@@ -19,6 +19,7 @@ namespace Devart.EntityExplorer.Wpf
         throw new ArgumentNullException("serviceProvider");
 
       this.serviceProvider = serviceProvider;
+      EntityIconConverter.Images = serviceProvider.GetService<IImageResourceManager>();
 
       this.InitializeComponent();
 
