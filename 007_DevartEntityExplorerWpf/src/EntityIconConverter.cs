@@ -9,7 +9,7 @@ namespace Devart.EntityExplorer.Wpf
   /// Turns a node's Icon, an image resource path such as "Set.Name", into the image that the
   /// program's image manager holds under it. No manager, no path or no such image gives no image.
   /// </summary>
-  internal sealed class EntityIconConverter : IValueConverter
+  public sealed class EntityIconConverter : IValueConverter
   {
     /// <summary>
     /// Set by EntityExplorerContent from its service provider.
