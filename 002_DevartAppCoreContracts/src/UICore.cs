@@ -195,9 +195,8 @@ namespace Devart.AppCore.Contracts
             if (serviceType == typeof(IMenuManager)) return menus;
             if (serviceType == typeof(IToolbarManager)) return toolbars;
             if (serviceType == typeof(IWindowManager)) return windows;
-            // Goes through the property so a request by type also triggers the lazy lookup.
+            // These go through the property so a request by type also triggers the lazy lookup.
             if (serviceType == typeof(IDocumentManager)) return Documents;
-            // Goes through the property so a request by type also triggers the lazy lookup.
             if (serviceType == typeof(IDocumentEditorManager)) return Editors;
             if (serviceType == typeof(IShell)) return shell;
             // Goes through the property for the same lazy lookup; Messages has no backing setter.
