@@ -331,17 +331,19 @@ namespace Devart.AppCore.Wpf {
             // The command is built before the duplicate check because the UID it is keyed by comes
             // from Command; the instance is thrown away if that UID already exists.
             Command command = new Command(pluginId, commandName, groupName, addedAtRuntime, textSource, hintSource, iconSource, flags, sr);
-            if (commands.ContainsKey(command.UID)) {
-                if (throwException) {
-                    throw new ArgumentException(string.Format("The command '{0}' is already registered.", command.UID), "commandUID");
+            lock (commands) {
+                if (commands.ContainsKey(command.UID)) {
+                    if (throwException) {
+                        throw new ArgumentException(string.Format("The command '{0}' is already registered.", command.UID), "commandUID");
+                    }
+                    if (tracer != null && tracer.TraceLevel >= TraceLevel.Error) {
+                        tracer.Error("The command '{0}' is already registered.", command.UID);
+                    }
+                    return null;
                 }
-                if (tracer != null && tracer.TraceLevel >= TraceLevel.Error) {
-                    tracer.Error("The command '{0}' is already registered.", command.UID);
-                }
-                return null;
-            }
 
-            commands.Add(command.UID, command);
+                commands.Add(command.UID, command);
+            }
             return command;
         }
 
@@ -388,8 +390,10 @@ namespace Devart.AppCore.Wpf {
                 throw new ArgumentNullException("commandUID");
             }
             ICommand command;
-            if (!commands.TryGetValue(commandUID, out command)) {
-                throw new ArgumentException(string.Format("The command '{0}' is not registered.", commandUID), "commandUID");
+            lock (commands) {
+                if (!commands.TryGetValue(commandUID, out command)) {
+                    throw new ArgumentException(string.Format("The command '{0}' is not registered.", commandUID), "commandUID");
+                }
             }
             return command;
         }
@@ -405,8 +409,10 @@ namespace Devart.AppCore.Wpf {
             if (string.IsNullOrEmpty(commandUID)) {
                 return false;
             }
-            if (!commands.TryGetValue(commandUID, out command)) {
-                return false;
+            lock (commands) {
+                if (!commands.TryGetValue(commandUID, out command)) {
+                    return false;
+                }
             }
             return true;
         }
@@ -490,17 +496,19 @@ namespace Devart.AppCore.Wpf {
             }
 
             ICommand command;
-            if (!commands.TryGetValue(commandUID, out command)) {
-                throw new ArgumentException(string.Format("The command '{0}' is not registered.", commandUID), "commandUID");
-            }
-            // Only runtime-added commands can be removed, so commands defined in configuration
-            // stay registered. The cast assumes every stored command is a Command, which holds
-            // because only InternalRegisterCommand adds them.
-            if (((Command)command).IsAddedAtRuntime == false) {
-                throw new ArgumentException(string.Format("The command '{0}' cannot be removed, because it was not added at runtime.", commandUID));                
-            }
+            lock (commands) {
+                if (!commands.TryGetValue(commandUID, out command)) {
+                    throw new ArgumentException(string.Format("The command '{0}' is not registered.", commandUID), "commandUID");
+                }
+                // Only runtime-added commands can be removed, so commands defined in configuration
+                // stay registered. The cast assumes every stored command is a Command, which holds
+                // because only InternalRegisterCommand adds them.
+                if (((Command)command).IsAddedAtRuntime == false) {
+                    throw new ArgumentException(string.Format("The command '{0}' cannot be removed, because it was not added at runtime.", commandUID));                
+                }
 
-            commands.Remove(command.UID);
+                commands.Remove(command.UID);
+            }
         }
 
         /// <summary>
@@ -518,15 +526,17 @@ namespace Devart.AppCore.Wpf {
             // A plugin that is already loaded is bound directly. Otherwise the link holds the
             // loader delegate and the plugin ID, so the plugin is loaded only when the command is
             // actually routed to it.
-            if (!defaultTargets.TryGetValue(command, out target)) {
+            lock (defaultTargets) {
+                if (!defaultTargets.TryGetValue(command, out target)) {
 
-                IPluginManager plugins = this.plugins;
-                if (plugins != null && plugins.IsPluginLoaded(command.PluginID)) {
-                    target = new CommandTargetLink(this.plugins.LoadPlugin(command.PluginID));
-                } else {                     
-                    target = new CommandTargetLink(LoadPluginFuncDelegate, command.PluginID);
+                    IPluginManager plugins = this.plugins;
+                    if (plugins != null && plugins.IsPluginLoaded(command.PluginID)) {
+                        target = new CommandTargetLink(this.plugins.LoadPlugin(command.PluginID));
+                    } else {                     
+                        target = new CommandTargetLink(LoadPluginFuncDelegate, command.PluginID);
+                    }
+                    defaultTargets[command] = target;
                 }
-                defaultTargets[command] = target;
             }
             return target;
         }
