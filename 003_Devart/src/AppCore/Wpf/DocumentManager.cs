@@ -39,7 +39,7 @@ namespace Devart.AppCore.Wpf
 		/// The same holder instance is added under every type it supports, so a factory appears
 		/// once per type list, in registration order.
 		/// </summary>
-		private Dictionary<string, List<DocumentFactoryHolder>> factoriesByDocType = new Dictionary<string, List<DocumentFactoryHolder>>();
+		private Dictionary<string, List<DocumentFactoryHolder>> factoriesByDocType = new Dictionary<string, List<DocumentFactoryHolder>>(StringComparer.OrdinalIgnoreCase);
 
 		private List<DocumentTypeDetectorHolder> docTypeDetectors = new List<DocumentTypeDetectorHolder>();
 
@@ -291,7 +291,7 @@ namespace Devart.AppCore.Wpf
 				throw new ArgumentNullException("documentType");
 
 			List<DocumentFactoryHolder> holders;
-			// The lookup is case-sensitive because factoriesByDocType uses the default comparer. A
+			// The lookup ignores case because factoriesByDocType uses a case-insensitive comparer. A
 			// type with no factories returns null, not an empty list.
 			if (!factoriesByDocType.TryGetValue(documentType, out holders))
 				return null;
