@@ -87,7 +87,7 @@ namespace Devart.AppCore.Wpf
       if (newIndex >= 0 && newIndex < newsItems.Count)
       {
         SetValue(CurrentNewTitleProperty, RemoveTags(newsItems[newIndex].Title.Text));
-        SetValue(CurrentNewDescriptionProperty, RemoveTags(newsItems[newIndex].Summary.Text));
+        SetValue(CurrentNewDescriptionProperty, newsItems[newIndex].Summary != null ? RemoveTags(newsItems[newIndex].Summary.Text) : string.Empty);
       }
       else
       {
@@ -98,6 +98,9 @@ namespace Devart.AppCore.Wpf
 
     private void Hyperlink_Click(object sender, RoutedEventArgs e)
     {
+      if (newsItems[newIndex].Links.Count == 0)
+        return;
+
       Uri baseUri = new Uri("http://www.vendor.example");
       // Relative item links resolve against the base address; absolute links replace it.
       Uri realUri = new Uri(baseUri, newsItems[newIndex].Links[0].Uri.ToString());
