@@ -46,28 +46,35 @@ namespace Devart.Shell.Common.HttpHandler
     {
       var client = new WebClientEx(HttpOperation.GetLatestVersionExtra);
       // Keyed by the handler itself, so a second synchronous call on the same instance throws on
-      // the duplicate key unless a DownloadStringCompleted event has removed the entry.
+      // the duplicate key while an earlier call is still in progress.
       registeredClients.Add(this, client);
       client.DownloadStringCompleted += (sender, e) =>
       {
         registeredClients.Remove(this);
       };
 
-      // Get custom version
-      var version = ProductUpdateUrlGenerator.GetProductVersionFromSettings();
-      // A version from settings wins over the network; the client stays registered, because the
-      // early return happens before any download runs.
-      if (version != null)
-        return version;
+      try
+      {
+        // Get custom version
+        var version = ProductUpdateUrlGenerator.GetProductVersionFromSettings();
+        // A version from settings wins over the network; the early return happens before any
+        // download runs.
+        if (version != null)
+          return version;
 
-      var uri = ProductUpdateUrlGenerator.GetLatestVersion(productCode, buildType);
+        var uri = ProductUpdateUrlGenerator.GetLatestVersion(productCode, buildType);
 
-      tracer.Information("HttpHandler: GetLatestVersion = {0}", uri);
-      var result = client.DownloadString(uri);
-      string value;
-      // Passing true makes a server error code throw here instead of being returned.
-      ParseResultString(result, HttpOperation.GetLatestVersionExtra, true, out value);
-      return value;
+        tracer.Information("HttpHandler: GetLatestVersion = {0}", uri);
+        var result = client.DownloadString(uri);
+        string value;
+        // Passing true makes a server error code throw here instead of being returned.
+        ParseResultString(result, HttpOperation.GetLatestVersionExtra, true, out value);
+        return value;
+      }
+      finally
+      {
+        registeredClients.Remove(this);
+      }
     }
 
     public void GetLatestVersionAsync(object userState, string productCode, BuildType buildType)
@@ -177,12 +184,12 @@ namespace Devart.Shell.Common.HttpHandler
 
       if (client.Operation == HttpOperation.GetFileInfo || client.Operation == HttpOperation.GetRestrictedFileInfo)
       {
-        var args = new DownloadCompletedEventArgs<HttpFileInfo?>(fileInfo, exception, e.Cancelled, e.UserState);
+        var args = new DownloadCompletedEventArgs<HttpFileInfo?>(fileInfo, exception, e.Cancelled, userState);
         DownloadInfoCompleted(this, args);
       }
       else
       {
-        var args = new DownloadCompletedEventArgs<string>(version, exception, e.Cancelled, e.UserState);
+        var args = new DownloadCompletedEventArgs<string>(version, exception, e.Cancelled, userState);
         DownloadStringCompleted(this, args);
       }
     }
