@@ -254,13 +254,13 @@ namespace Devart.DbEntities {
         throw new PartNotSupportedException(partName, this);
       switch (partName) {
         case "ID":
-          // Availability of the built-in parts is just a non-null backing field. Windows and part
-          // providers are not consulted here, unlike the typed getters.
+          // Availability of ID and Name is just a non-null backing field. For Parent, windows and
+          // part providers are consulted, as in the typed getter.
           return FID != null;
         case "Name":
           return FName != null;
         case "Parent":
-          return FParent != null;
+          return IsPartValueAvailable(FParent, "Parent");
         default:
           return OverrideIsPartAvailable(partName);
       }
@@ -310,7 +310,7 @@ namespace Devart.DbEntities {
         case "Name":
           return FName;
         case "Parent":
-          return FParent;
+          return Parent;
         default:
           return OverrideGetPart(partName);
       }
