@@ -121,6 +121,8 @@ namespace BackEnd.Tests.Model
       Assert.Throws<DbEntityNotFoundException>(() => m.IndexId.ColumnRef);
       m.IndexId.ParentColumnID = -1;
       Assert.Throws<PartNotAvailableException>(() => m.IndexId.ColumnRef);
+      m.Id.XmlSchemaCollectionID = 0;
+      Assert.Null(m.Id.XmlSchemaCollectionRef);
 
       var noId = new SqlSchema();
       var ex = Assert.Throws<InvalidOperationException>(() => m.Table.SchemaRef = noId);
