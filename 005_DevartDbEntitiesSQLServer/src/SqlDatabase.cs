@@ -944,7 +944,7 @@ namespace Devart.DbEntities.SQLServer
     /// Supported only on SQL Server 2011 or later, per OverrideIsPartSupported.
     /// </summary>
     private IDbEntityCollection part_Sequences;
-    [Relation(typeof(SqlPartition), "DatabaseId", new string[] { "DatabaseId" })]
+    [Relation(typeof(SqlSequence), "DatabaseId", new string[] { "DatabaseId" })]
     [Category("Database")]
     [DisplayName("Programmability/Sequences")]
     [LocalizedDescription("DescriptionOf_Sequence")]
