@@ -54,9 +54,9 @@ namespace Devart.DbEntities.SQLServer {
         }
 
         int schemaCompare = 0;
-        // The names are compared only when the schemas are equal under the same culture and
-        // options.
-        if (schemaName != null)
+        // When a schema is given, the names are compared only when the schemas are equal under
+        // the same culture and options.
+        if (schemaName != null && !string.IsNullOrEmpty(targetSchema))
           schemaCompare = culture.CompareInfo.Compare(schemaName, targetSchema, options);
         if (schemaCompare == 0)
           schemaCompare = culture.CompareInfo.Compare(name, targetName, options);

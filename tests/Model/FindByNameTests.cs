@@ -13,6 +13,7 @@ namespace BackEnd.Tests.Model
       var m = new SqlModel(10);
       Assert.Same(m.Table, m.Database.Tables.FindByName("dbo.Orders"));
       Assert.Same(m.Table, m.Database.Tables.FindByName("[DBO].\"orders\""));
+      Assert.Same(m.Table, m.Database.Tables.FindByName("Orders"));
       Assert.Same(m.Note, m.Table.Columns.FindByName<SqlColumn>("[NOTE]"));
       m.Note.Name = "a.b]c";
       Assert.Same(m.Note, m.Table.Columns.FindByName("[A.B]]C]"));
