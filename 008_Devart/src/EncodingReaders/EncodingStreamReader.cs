@@ -182,6 +182,7 @@ namespace EncodingReaders
                 // Serves buffered characters first, then reads the rest straight from the stream.
                 int num = Math.Min(_charLength - _charPos, count);
                 Array.Copy(_charBuffer, _charPos, buffer, index, num);
+                _charPos += num;
 
                 if (num == count)
                     return num;
