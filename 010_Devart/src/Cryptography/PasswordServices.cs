@@ -65,7 +65,10 @@ namespace Devart.Cryptography
 
       CryptoStream inCryptoStream = new CryptoStream(inMemoryStream, iCryptoTransform, CryptoStreamMode.Read);
       byte[] decrypted = new byte[bytes.Length * 2];
-      int length = inCryptoStream.Read(decrypted, 0, decrypted.Length);
+      int length = 0;
+      int read;
+      while ((read = inCryptoStream.Read(decrypted, length, decrypted.Length - length)) > 0)
+        length += read;
 
       inMemoryStream.Dispose();
       inCryptoStream.Dispose();
