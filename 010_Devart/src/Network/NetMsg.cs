@@ -158,7 +158,17 @@ namespace Devart.Network
       fixed (byte* b = buffer)
       fixed (char* c = text)
       {
-        int dataLength = Encoding.UTF8.GetBytes(c, text.Length, b + count + 2, maxLength);
+        int length = text.Length;
+        int dataLength = Encoding.UTF8.GetByteCount(c, length);
+        while (dataLength > short.MaxValue)
+        {
+          length -= (dataLength - short.MaxValue + 2) / 3;
+          if (char.IsHighSurrogate(c[length - 1]))
+            length--;
+          dataLength = Encoding.UTF8.GetByteCount(c, length);
+        }
+
+        dataLength = Encoding.UTF8.GetBytes(c, length, b + count + 2, maxLength);
 
         *(short*)(b + count) = (short)dataLength;
         count += 2 + dataLength;
