@@ -49,6 +49,7 @@ namespace BackEnd.Tests.Foundation
 			job.AddTask(b);
 			job.DefineDependency(b, a);
 			Assert.Throws<InvalidOperationException>(() => job.DefineDependency(a, b));
+			b.Completed += delegate { job.Cancel(); };
 
 			job.Start();
 

@@ -533,6 +533,7 @@ namespace Devart.Parallel
 
 				if (task.State == TaskState.Failed)
 				{
+					this.state = TaskState.Cancelling;
 					this.CancelAllTasks();
 
 					this.SetAsCompleted(TaskState.Failed);
@@ -540,6 +541,7 @@ namespace Devart.Parallel
 				else
 					if (task.State == TaskState.Canceled)
 					{
+						this.state = TaskState.Cancelling;
 						this.CancelAllTasks();
 
 						this.SetAsCompleted(TaskState.Canceled);
