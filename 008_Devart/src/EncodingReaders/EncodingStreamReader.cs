@@ -180,16 +180,16 @@ namespace EncodingReaders
             if (_charLength > 0 && _charPos < _charLength)
             {
                 // Serves buffered characters first, then reads the rest straight from the stream.
-                int num = Math.Min(_charLength - _charPos, count);
-                Array.Copy(_charBuffer, _charPos, buffer, index, num);
-                _charPos += num;
+                int buffered = Math.Min(_charLength - _charPos, count);
+                Array.Copy(_charBuffer, _charPos, buffer, index, buffered);
+                _charPos += buffered;
 
-                if (num == count)
-                    return num;
+                if (buffered == count)
+                    return buffered;
 
-                index += num;
-                count -= num;
-                result = num;
+                index += buffered;
+                count -= buffered;
+                result = buffered;
             }
 
             result += ReadBuffer(buffer, index, count);
@@ -202,33 +202,33 @@ namespace EncodingReaders
         private int ReadBuffer(char[] buffer, int index, int count)
         {
             int chars = 0;
-            int num = 0;
-            int num2 = count;
+            int byteCount = 0;
+            int charsLeft = count;
 
             if (_byteBuffer == null)
             {
                 _byteBuffer = new byte[128];
             }
 
-            while (num2 > 0)
+            while (charsLeft > 0)
             {
                 // Asks for at most 128 bytes per read; for UTF-16, e.g. 100 chars needs 200 bytes,
                 // capped to 128.
-                num = num2;
+                byteCount = charsLeft;
                 if (_isUnicode)
-                    num <<= 1;
+                    byteCount <<= 1;
 
-                if (num > 128)
-                    num = 128;
+                if (byteCount > 128)
+                    byteCount = 128;
 
-                num = _stream.Read(_byteBuffer, 0, num);
+                byteCount = _stream.Read(_byteBuffer, 0, byteCount);
                 // End of stream returns the number of characters decoded so far, which may be less
                 // than count.
-                if (num == 0)
-                    return count - num2;
+                if (byteCount == 0)
+                    return count - charsLeft;
 
-                chars = _decoder.GetChars(_byteBuffer, 0, num, buffer, index);
-                num2 -= chars;
+                chars = _decoder.GetChars(_byteBuffer, 0, byteCount, buffer, index);
+                charsLeft -= chars;
                 index += chars;
             }
 
