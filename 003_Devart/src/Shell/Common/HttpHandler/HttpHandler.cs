@@ -116,10 +116,10 @@ namespace Devart.Shell.Common.HttpHandler
     /// </summary>
     private void worker_DoWork(object sender, DoWorkEventArgs e)
     {
-      var obj = (object[])e.Argument;
-      var client = (WebClientEx)obj[0];
-      var uri = (Uri)obj[1];
-      var userState = (object)obj[2];
+      var arguments = (object[])e.Argument;
+      var client = (WebClientEx)arguments[0];
+      var uri = (Uri)arguments[1];
+      var userState = arguments[2];
       var resultString = string.Empty;
       Exception error = null;
       try
