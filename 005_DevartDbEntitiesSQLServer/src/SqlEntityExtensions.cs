@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Runtime.CompilerServices;
 
@@ -20,14 +19,14 @@ namespace Devart.DbEntities.SQLServer {
         throw new ArgumentNullException(nameof(objectName));
       // An empty collection returns default(T) early, because the culture is taken from its first
       // item.
-      if (((ICollection<IDbEntity>) collection).Count == 0)
+      if (collection.Count == 0)
         return default(T);
 
       CompareOptions options;
       CultureInfo culture;
       // The collation comes from the database found above the first item. All items are assumed to
       // share it.
-      SqlEntityExtensions.GetCulture(((IList<IDbEntity>) collection)[0], out culture, out options);
+      SqlEntityExtensions.GetCulture(collection[0], out culture, out options);
 
       string targetSchema;
       string targetName;
