@@ -155,7 +155,7 @@ namespace Devart.DbEntities.SQLServer
         case "Functions":
           return part_Functions != null;
         case "Procedures":
-          return part_Proceures != null;
+          return part_Procedures != null;
         case "Synonyms":
           return part_Synonyms != null;
         case "SqlOptions":
@@ -259,7 +259,7 @@ namespace Devart.DbEntities.SQLServer
         case "Functions":
           return part_Functions;
         case "Procedures":
-          return part_Proceures;
+          return part_Procedures;
         case "Synonyms":
           return part_Synonyms;
         case "SqlOptions":
@@ -737,7 +737,7 @@ namespace Devart.DbEntities.SQLServer
       internal set { this.part_Functions = value; }
     }
 
-    private IDbEntityCollection part_Proceures;
+    private IDbEntityCollection part_Procedures;
     [Relation(typeof(SqlProcedure), "DatabaseId", new string[] { "DatabaseId" })]
     [Category("Database")]
     [DisplayName("Programmability/Stored Procedures/")]
@@ -747,9 +747,9 @@ namespace Devart.DbEntities.SQLServer
     {
       // The key here must equal the case label in all three switches.
       [MethodImpl(MethodImplOptions.NoInlining)]
-      get { return GetPartValue<IDbEntityCollection>(part_Proceures, "Procedures"); }
+      get { return GetPartValue<IDbEntityCollection>(part_Procedures, "Procedures"); }
       [MethodImpl(MethodImplOptions.NoInlining)]
-      internal set { this.part_Proceures = value; }
+      internal set { this.part_Procedures = value; }
     }
 
     /// <summary>
