@@ -226,7 +226,7 @@ namespace Devart.Parallel
 				// HasCycles leaves the counters dirty, so they are reset before start;
 				// PendingDependencyCount becomes the number of prerequisites and
 				// VisitedDependencyCount counts finished ones.
-				this.ResetTasksDepndencyParameters();
+				this.ResetTasksDependencyParameters();
 
 				this.state = TaskState.InProgress;
 
@@ -397,7 +397,7 @@ namespace Devart.Parallel
 
 		#region Private
 
-		private void ResetTasksDepndencyParameters()
+		private void ResetTasksDependencyParameters()
 		{
 			for (int i = 0; i < this.taskInfoList.Count; i++)
 			{
@@ -414,7 +414,7 @@ namespace Devart.Parallel
 		// This method implements the breadth-first search visiting all nodes of the graph.
 		private bool HasCycles()
 		{
-			ResetTasksDepndencyParameters();
+			ResetTasksDependencyParameters();
 
 			// Kahn-style pass: every node starts queued; a node counts as visited only when all
 			// its prerequisites were counted first, so nodes on a cycle are never counted and
@@ -561,14 +561,14 @@ namespace Devart.Parallel
 							{
 								for (int i = 0; i < taskInfo.DependencyTaskInfoList.Count; i++)
 								{
-									TaskInfo dependancyInfo = taskInfo.DependencyTaskInfoList[i];
+									TaskInfo dependencyInfo = taskInfo.DependencyTaskInfoList[i];
 
 									// Reuses the counter from the cycle check as the count of
 									// finished prerequisites; a task with three prerequisites
 									// starts when the third one completes.
-									dependancyInfo.VisitedDependencyCount++;
-									if (dependancyInfo.VisitedDependencyCount == dependancyInfo.PendingDependencyCount)
-										dependancyInfo.Task.Perform(false, this);
+									dependencyInfo.VisitedDependencyCount++;
+									if (dependencyInfo.VisitedDependencyCount == dependencyInfo.PendingDependencyCount)
+										dependencyInfo.Task.Perform(false, this);
 								}
 							}
 						}
