@@ -67,7 +67,7 @@ namespace Devart.AppCore.Contracts
 			m_SdkInitDelegate = null;
 			m_SdkInitParam = null;
 			m_Target = null;
-			m_Target2 = null;
+			m_ServiceTarget = null;
 		} //Dispose
 	
 		/// <summary>
@@ -119,7 +119,7 @@ namespace Devart.AppCore.Contracts
 					// exception propagates and leaves the link uninitialised.
 					try
 					{
-						m_Target2 = provider.GetService(typeof(ICommandTarget)) as ICommandTarget;
+						m_ServiceTarget = provider.GetService(typeof(ICommandTarget)) as ICommandTarget;
 					}
 					catch (ArgumentException)
 					{
@@ -167,7 +167,7 @@ namespace Devart.AppCore.Contracts
 
 			//offer this command to lower priority command target
 
-			if (m_Target2 != null && m_Target2.UpdateCommand(command, context, source))
+			if (m_ServiceTarget != null && m_ServiceTarget.UpdateCommand(command, context, source))
 			{
 				// Update never creates the target, so before the first execute a delegate-based
 				// link returns false here.
@@ -210,7 +210,7 @@ namespace Devart.AppCore.Contracts
 
 			//offer this command to lower priority command target
 
-			if (m_Target2 != null && m_Target2.ExecuteCommand(command, context, source))
+			if (m_ServiceTarget != null && m_ServiceTarget.ExecuteCommand(command, context, source))
 			{
 				// When the provider returns itself as the service, the same object can be asked
 				// twice.
@@ -228,7 +228,7 @@ namespace Devart.AppCore.Contracts
 		private Func<object, object> m_SdkInitDelegate;
 		private object m_SdkInitParam;
 		private ICommandTarget m_Target;
-		private ICommandTarget m_Target2;
+		private ICommandTarget m_ServiceTarget;
 		private bool m_Initialized;
 	} //CommandTargetLink
 } //Devart.AppCore.Contracts
