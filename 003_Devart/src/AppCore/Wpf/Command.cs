@@ -72,8 +72,7 @@ namespace Devart.AppCore.Wpf
         {
             // The raw text and hint fields are used, so a value not yet resolved is compared as
             // null rather than forcing a resource lookup.
-            CommandState state = new CommandState() { Text = text, Hint = hint, Visible = fVisible, Enabled = fEnabled, Checked = fChecked };
-            return state;
+            return new CommandState() { Text = text, Hint = hint, Visible = fVisible, Enabled = fEnabled, Checked = fChecked };
         }
 
         internal virtual CommandStateChanges CompareStates(CommandState stateX, CommandState stateY)

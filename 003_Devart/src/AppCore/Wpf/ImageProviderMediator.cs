@@ -66,8 +66,7 @@ namespace Devart.AppCore.Wpf {
             if (images == null) {
                 throw new InvalidOperationException("The image manager is not defined.");
             }
-            System.Windows.Media.ImageSource imageSource = (System.Windows.Media.ImageSource)images.GetImage(imageID, ref scale);
-            return imageSource;
+            return (System.Windows.Media.ImageSource)images.GetImage(imageID, ref scale);
         }
         #endregion
 
