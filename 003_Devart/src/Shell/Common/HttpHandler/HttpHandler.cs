@@ -48,10 +48,6 @@ namespace Devart.Shell.Common.HttpHandler
       // Keyed by the handler itself, so a second synchronous call on the same instance throws on
       // the duplicate key while an earlier call is still in progress.
       registeredClients.Add(this, client);
-      client.DownloadStringCompleted += (sender, e) =>
-      {
-        registeredClients.Remove(this);
-      };
 
       try
       {
