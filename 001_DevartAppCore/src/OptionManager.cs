@@ -755,7 +755,8 @@ namespace Devart.AppCore
 		private bool ValidateOptionSet(OptionSetHandle handle, bool throwOnError)
 		{
 			// Double-checked creation: the lock stops two threads from both building and loading
-			// the same set. A failed creation leaves Set null, so the next call tries again.
+			// the same set. A failed creation, reset or load leaves Set null, so the next call
+			// tries again.
 			if (handle.Set == null)
 			{
 				lock (handle)
@@ -765,9 +766,9 @@ namespace Devart.AppCore
 						if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
 							tracer.Write("Validate option set '{0}'.", handle.OptionSetID);
 
-						handle.Set = CreateOptionSet(handle.PluginID, handle.OptionSetID, handle.ClassName, throwOnError);
+						OptionSet set = CreateOptionSet(handle.PluginID, handle.OptionSetID, handle.ClassName, throwOnError);
 
-						if (handle.Set == null)
+						if (set == null)
 							return false;
 
 						if (tracer != null && tracer.TraceLevel >= TraceLevel.Verbose)
@@ -777,7 +778,7 @@ namespace Devart.AppCore
 						{
 							// Defaults must be in place before loading, because the file holds
 							// only values that differ from the defaults.
-							handle.Set.ResetToDefaults();
+							set.ResetToDefaults();
 						}
 						catch (Exception exception)
 						{
@@ -790,8 +791,12 @@ namespace Devart.AppCore
 								return false;
 						}
 
-						if (!LoadOptionSet(handle, throwOnError))
+						if (!LoadOptionSet(handle, set, throwOnError))
 							return false;
+
+						// Published only now, so the unlocked check above never hands out a set
+						// that is still being reset or loaded.
+						handle.Set = set;
 					}
 				}
 			}
@@ -825,7 +830,7 @@ namespace Devart.AppCore
 		/// this set, leaves the defaults in place and still succeeds.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private bool LoadOptionSet(OptionSetHandle handle, bool throwOnError)
+		private bool LoadOptionSet(OptionSetHandle handle, OptionSet set, bool throwOnError)
 		{
 			if (handle == null)
 			{
@@ -851,14 +856,14 @@ namespace Devart.AppCore
 			{
 				Dictionary<string, string> values = optionSets[handle.OptionSetID];
 
-				AssignOptionSetValues(handle.Set, values);
+				AssignOptionSetValues(set, values);
 			}
 
 			// The baseline is set only on the first load. It is the code of the non-default
 			// values, which is the same form SaveOptionSets and CheckOutsideChange compare
 			// against.
 			if (handle.InitialValuesCode == -1)
-				handle.CurrentValuesCode = handle.InitialValuesCode = GetOptionSetValuesCode(GetOptionSetValues(handle.Set, true));
+				handle.CurrentValuesCode = handle.InitialValuesCode = GetOptionSetValuesCode(GetOptionSetValues(set, true));
 
 			handle.StorageModificationTimestamp = time;
 

@@ -101,12 +101,11 @@ namespace Devart.AppCore.Contracts {
 		/// </summary>
 		protected internal static Dictionary<Type, Type> standardTypeConverters = new Dictionary<Type, Type>();
 		/// <summary>
-		/// Converter instances are cached process-wide, keyed by the value type (or by the
-		/// converter type when no value type is given). Two options with the same value type and
-		/// different converter types therefore share whichever converter was cached first. Access
-		/// is not synchronized.
+		/// Converter instances are cached process-wide, keyed by the converter type together with
+		/// the value type, so two options with the same value type and different converter types
+		/// each get their own converter. Access is not synchronized.
 		/// </summary>
-		private static Dictionary<Type, System.ComponentModel.TypeConverter> typeConverters = new Dictionary<Type, System.ComponentModel.TypeConverter>();
+		private static Dictionary<KeyValuePair<Type, Type>, System.ComponentModel.TypeConverter> typeConverters = new Dictionary<KeyValuePair<Type, Type>, System.ComponentModel.TypeConverter>();
 		static OptionSet() {
 			standardTypeConverters[typeof(SByte)] = typeof(SByteConverter);
 			standardTypeConverters[typeof(Byte)] = typeof(ByteConverter);
@@ -730,9 +729,10 @@ namespace Devart.AppCore.Contracts {
 			if (typeOfTypeConverter == null)
 				throw new ArgumentNullException("typeOfTypeConverter");
 			System.ComponentModel.TypeConverter v;
-			// The cache key prefers the value type, so converters such as EnumConverter, which
+			// The cache key holds the value type, so converters such as EnumConverter, which
 			// depend on the type, get one instance per enum type.
-			if (typeConverters.TryGetValue(valueType ?? typeOfTypeConverter, out v))
+			KeyValuePair<Type, Type> key = new KeyValuePair<Type, Type>(typeOfTypeConverter, valueType);
+			if (typeConverters.TryGetValue(key, out v))
 				return v;
 
 			Object[] typeConstructorArguments = null;
@@ -753,7 +753,7 @@ namespace Devart.AppCore.Contracts {
 				throw new ArgumentException(String.Format("The given type '{0}' is not a TypeConverter.", typeOfTypeConverter.FullName), "typeOfTypeConverter");
 			// The converter is cached after construction, and later calls with the same key skip
 			// constructing it.
-			typeConverters[valueType ?? typeOfTypeConverter] = v;
+			typeConverters[key] = v;
 			return v;
 		}
 		#endregion

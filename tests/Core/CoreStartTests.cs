@@ -177,6 +177,9 @@ namespace BackEnd.Tests.Core
 			int defaultCount;
 			Assert.True(options.TryGetDefaultValue("CoreTests.Options", "Count", out defaultCount));
 			Assert.Equal(1, defaultCount);
+			// Each option converts through its own converter, though both hold an int.
+			Assert.Equal("5", options.GetValue<string>("CoreTests.Options", "Count"));
+			Assert.Equal("FF", options.GetValue<string>("CoreTests.Options", "Hex"));
 
 			// An equal culture in another instance is no change.
 			int changes = 0;
@@ -193,6 +196,8 @@ namespace BackEnd.Tests.Core
 			// A foreign element in an options file is not read as a set.
 			File.WriteAllText(LocalData("user/Options.CoreTests.Foreign.xml"),
 				"<Options xmlns=\"http://schemas.example/appcore/2010/options\"><Foo id=\"CoreTests.Foreign\"><Option id=\"Count\">7</Option></Foo></Options>");
+			Assert.Throws<XmlException>(() => options.GetValue<int>("CoreTests.Foreign", "Count"));
+			// The failed load leaves no half-built set behind: the next access loads it again.
 			Assert.Throws<XmlException>(() => options.GetValue<int>("CoreTests.Foreign", "Count"));
 			Stop(core);
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Globalization;
 using System.Reflection;
 using Devart.AppCore.Contracts;
@@ -52,10 +53,19 @@ namespace BackEnd.Tests.Core
 		[Option("Count", 1)]
 		public int Count;
 
+		[Option("Hex", 255, TypeConverter = typeof(HexConverter))]
+		public int Hex;
+
 		public CoreTestOptions()
 		{
 			RegisterOption("Culture", typeof(CultureInfo), CultureInfo.InvariantCulture, null);
 		}
+	}
+
+	public sealed class HexConverter : TypeConverter
+	{
+		public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType) { return destinationType == typeof(string); }
+		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType) { return ((int)value).ToString("X"); }
 	}
 
 	public sealed class TestProductInfo : IProductInfo
