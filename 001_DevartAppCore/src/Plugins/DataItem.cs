@@ -106,7 +106,7 @@ namespace Devart.AppCore.Plugins
 			if (reader.HasAttributes)
 			{
 				// Only an owner attribute in the plugin schema namespace counts as the owner; the
-				// loop below stores every other attribute as a value.
+				// loop below stores every other attribute as a value, under its local name.
 				result.owner = reader.GetAttribute("owner", DataTree.XmlNamespace);
 
 				for (int i = 0; i < reader.AttributeCount; i++)
@@ -116,19 +116,19 @@ namespace Devart.AppCore.Plugins
 					if (reader.LocalName == "owner" && reader.NamespaceURI == DataTree.XmlNamespace)
 						continue;
 
-					result.values[reader.Name.ToLowerInvariant()] = reader.Value;
+					result.values[reader.LocalName.ToLowerInvariant()] = reader.Value;
 				}
 
 				reader.MoveToElement();
 			}
 
 			// Nested child elements become values too: each text node is stored under the
-			// lower-cased name of the element read last. Example: <a><b>1</b></a> gives value b =
-			// "1".
+			// lower-cased name of the element read last, which is the item itself for text before
+			// any child. Example: <a><b>1</b></a> gives value b = "1".
 			if (!reader.IsEmptyElement)
 			{
 				int level = 0;
-				string name = null;
+				string name = reader.LocalName.ToLowerInvariant();
 
 				while (reader.Read())
 				{
