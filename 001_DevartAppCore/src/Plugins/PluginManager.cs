@@ -786,34 +786,43 @@ namespace Devart.AppCore.Plugins {
 			if (plugin == null)
 				throw new ArgumentNullException("plugin");
 
-			string pluginKey = pluginID.ToLowerInvariant();
+			Object syncRoot_ = _syncRoot;
+			bool acquired_ = false;
+			try {
+				Monitor.Enter(syncRoot_, ref acquired_);
+				string pluginKey = pluginID.ToLowerInvariant();
 
-			// Unlike tree registration, a duplicate ID is rejected here instead of replacing the
-			// existing entry.
-			if (_handles.ContainsKey(pluginKey))
-				throw new InvalidOperationException(string.Format("The plugin with ID '{0}' is already registered.", pluginID));
+				// Unlike tree registration, a duplicate ID is rejected here instead of replacing the
+				// existing entry.
+				if (_handles.ContainsKey(pluginKey))
+					throw new InvalidOperationException(string.Format("The plugin with ID '{0}' is already registered.", pluginID));
 
-			// A runtime registration is already loaded: its assembly and instance are supplied by
-			// the caller, and SetSite is not called. Its info has no class or assembly, so it
-			// could not be reloaded from the tree once unloaded.
-			PluginHandle handle = new PluginHandle() {
-				Info = new PluginInfo() { PluginId = pluginID },
-				Assembly = plugin.GetType().Assembly,
-				Enabled = true,
-				Plugin = plugin
-			};
-			_handles.Add(pluginKey, handle);
+				// A runtime registration is already loaded: its assembly and instance are supplied by
+				// the caller, and SetSite is not called. Its info has no class or assembly, so it
+				// could not be reloaded from the tree once unloaded.
+				PluginHandle handle = new PluginHandle() {
+					Info = new PluginInfo() { PluginId = pluginID },
+					Assembly = plugin.GetType().Assembly,
+					Enabled = true,
+					Plugin = plugin
+				};
+				_handles.Add(pluginKey, handle);
 
-			// Add the plugin to the instance list.
-			_instances.Add(handle);
+				// Add the plugin to the instance list.
+				_instances.Add(handle);
 
-			if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
-				_tracer.Write("The plugin '{0}' of type '{1}' successfully added at runtime.",
-					pluginID, plugin.GetType().FullName);
+				if (_tracer != null && _tracer.TraceLevel >= TraceLevel.Verbose)
+					_tracer.Write("The plugin '{0}' of type '{1}' successfully added at runtime.",
+						pluginID, plugin.GetType().FullName);
 
-			// Inform that the plugin is loaded.
-			if (PluginLoaded != null)
-				PluginLoaded(pluginID, plugin);
+				// Inform that the plugin is loaded.
+				if (PluginLoaded != null)
+					PluginLoaded(pluginID, plugin);
+			}
+			finally {
+				if (acquired_)
+					Monitor.Exit(syncRoot_);
+			}
 		}
 		#region public events
 		/// <summary>
