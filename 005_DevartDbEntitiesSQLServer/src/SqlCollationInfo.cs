@@ -1,6 +1,7 @@
 #region Using Directives
 
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data.SqlTypes;
 using System.Runtime.CompilerServices;
@@ -23,9 +24,10 @@ namespace Devart.DbEntities.SQLServer
     private static object myInfoLock = new object();
     /// <summary>
     /// This caches one instance per exact collation name string. Lookup uses the dictionary's
-    /// default comparer, so names that differ only in letter case get separate entries.
+    /// default comparer, so names that differ only in letter case get separate entries. It is a
+    /// concurrent dictionary, so the lookup outside the lock is safe while another thread adds.
     /// </summary>
-    private static Dictionary<string, SqlCollationInfo> myInfoList = new Dictionary<string, SqlCollationInfo>(3000);
+    private static ConcurrentDictionary<string, SqlCollationInfo> myInfoList = new ConcurrentDictionary<string, SqlCollationInfo>();
     /// <summary>
     /// This maps a collation designator (the name with its trailing flag tokens removed) to a pair
     /// of code page and locale id. Designators whose code page is 0 have no single-byte code page.
@@ -58,15 +60,15 @@ namespace Devart.DbEntities.SQLServer
       lock (myInfoLock)
       {
         // The lookup is repeated inside the lock because another thread may have added the same
-        // name between the first lookup and acquiring the lock. Without this check, Dictionary.Add
-        // would throw on the duplicate key.
+        // name between the first lookup and acquiring the lock. Without this check, the name would
+        // be analysed again and a second instance handed out.
         if (myInfoList.TryGetValue(collationName, out info))
           return info;
 
-        // Create runs before Add, so a name that fails validation throws without leaving a partial
+        // Create runs before TryAdd, so a name that fails validation throws without leaving a partial
         // entry in the cache.
         info = Create(collationName);
-        myInfoList.Add(collationName, info);
+        myInfoList.TryAdd(collationName, info);
         return info;
       }
     }
