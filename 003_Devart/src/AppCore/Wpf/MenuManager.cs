@@ -67,6 +67,8 @@ namespace Devart.AppCore.Wpf {
     }
 
     public void Dispose() {
+      UIUpdateService.Current.Initialized -= this.Current_Initialized;
+      UIUpdateService.Current.UnregisterFromUpdate(this);
       this.tracer = null;
       this.openedMenus.Clear();
       this.openedMenus = null;

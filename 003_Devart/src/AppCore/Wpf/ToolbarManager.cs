@@ -106,11 +106,13 @@ namespace Devart.AppCore.Wpf
         #region IDispose Members
 
         /// <summary>
-        /// Only drops references; it does not remove the toolbars from their tray or unregister
-        /// from the update service.
+        /// Leaves the update service and drops references; it does not remove the toolbars from
+        /// their tray.
         /// </summary>
         public void Dispose()
         {
+            UIUpdateService.Current.Initialized -= Current_Initialized;
+            UIUpdateService.Current.UnregisterFromUpdate(this);
             tracer = null;
             _tree = null;
             _commands = null;

@@ -65,6 +65,11 @@ namespace Devart.AppCore.Wpf
             this.clients.Add(client);
         }
 
+        internal void UnregisterFromUpdate(IUIUpdate client)
+        {
+            this.clients.Remove(client);
+        }
+
         private void RequerySuggested(object sender, EventArgs e)
         {
             ICommandTarget target = this.GetCommandTarget();
