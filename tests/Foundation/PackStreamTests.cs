@@ -114,24 +114,32 @@ namespace BackEnd.Tests.Foundation
 		}
 
 		[Fact]
-		public void FailingBaseStreamDoesNotHangCloseAndLeavesNoHeader()
+		public void FailingBaseStreamDoesNotHangCloseReportsTheErrorAndLeavesNoHeader()
 		{
 			var target = new FailingStream();
 			var stream = new PackStream(target, false);
 			var data = new byte[Block];
+			Exception writeError = null, closeError = null;
 
 			var writer = new Thread(() =>
 			{
-				stream.Write(data, 0, data.Length);
-				stream.Write(data, 0, data.Length);
-				stream.Write(data, 0, 10);
-				stream.Close();
+				try
+				{
+					stream.Write(data, 0, data.Length);
+					stream.Write(data, 0, data.Length);
+					stream.Write(data, 0, 10);
+				}
+				catch (IOException e) { writeError = e; }
+				try { stream.Close(); }
+				catch (IOException e) { closeError = e; }
 			});
 			writer.IsBackground = true;
 			writer.Start();
 
 			Assert.True(writer.Join(30000));
 			Assert.Equal(0, target.ToArray()[0]);
+			Assert.Equal("disk full", writeError?.Message);
+			Assert.Equal("disk full", closeError?.Message);
 		}
 
 		sealed class FailingStream : MemoryStream

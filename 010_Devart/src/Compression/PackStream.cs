@@ -145,6 +145,10 @@ namespace Devart.Compression {
 				imageStream.Close();
 			}
 			base.Close();
+
+			if (error != null) {
+				throw new IOException(error.Message, error);
+			}
 		}
 
 		/// <exclude/>
@@ -153,6 +157,10 @@ namespace Devart.Compression {
 			// A large write can fill and hand over several blocks. Write blocks only while the
 			// other buffer is still being packed.
 			while (count > 0) {
+				// A block that failed to be written ends the stream; nothing more is taken.
+				if (error != null) {
+					throw new IOException(error.Message, error);
+				}
 				int room = BlockMaxLen - curBuf.count;
 				int len = count > room ? room : count;
 				System.Buffer.BlockCopy(buffer, offset, curBuf.buffer, curBuf.count, len);
@@ -226,9 +234,9 @@ namespace Devart.Compression {
 					buf = buf == gsaBuffer ? dcgBuffer : gsaBuffer;
 				}
 				catch (Exception ex) {
-					// The error is recorded here and Close checks it, leaving the header and the
-					// table unwritten. The thread goes on switching buffers in step with Write, so
-					// Write and Close still get their answers.
+					// The error is recorded here; Write and Close throw it, and Close leaves the
+					// header and the table unwritten. The thread goes on switching buffers in step
+					// with Write, so Write and Close still get their answers.
 					error = ex;
 					buf = buf == gsaBuffer ? dcgBuffer : gsaBuffer;
 				}
