@@ -73,6 +73,14 @@ namespace BackEnd.Tests.Foundation
 
       Assert.EndsWith("[2].log", path);
       Assert.Contains("ERROR: second", File.ReadAllText(path));
+
+      // A file that denies access without being read-only is skipped as well.
+      tracer = new Tracer(new DenyingFileSystem(first));
+      tracer.Initialize(dir, null, null, null);
+      tracer.TraceLevel = TraceLevel.Error;
+      tracer.Error("third");
+      Assert.Equal(path, tracer.FilePath);
+      tracer.Dispose();
     }
 
     [Fact]
@@ -114,7 +122,8 @@ namespace BackEnd.Tests.Foundation
       }
     }
 
-    // Refuses to create files in one directory, as a read-only folder does for a normal user.
+    // Refuses to open one file or to create files in one directory, as access rights do for a
+    // normal user.
     sealed class DenyingFileSystem : IFileSystem
     {
       readonly IFileSystem fs = new IntrinsicFileSystemWrapper();
@@ -134,7 +143,7 @@ namespace BackEnd.Tests.Foundation
 
       public Stream CreateFileStream(string path, FileMode mode, FileAccess access, FileShare share, int bufferSize)
       {
-        if (Path.GetDirectoryName(path) == denied)
+        if (path == denied || Path.GetDirectoryName(path) == denied)
           throw new UnauthorizedAccessException("Access to the path is denied.");
         return fs.CreateFileStream(path, mode, access, share, bufferSize);
       }

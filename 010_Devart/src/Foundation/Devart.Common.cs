@@ -658,6 +658,14 @@ namespace Devart.Foundation
               stream = null;
             }
           }
+          catch (UnauthorizedAccessException)
+          {
+            if (stream != null)
+            {
+              stream.Close();
+              stream = null;
+            }
+          }
           catch (System.Security.SecurityException)
           {
             if (stream != null)
